@@ -96,6 +96,14 @@ public class MenuMain2 : IMenu {
 			PlayerData.Gems = GameData.GemsToSpend;
 
 		}
+        else if (watched == "1000coins")
+		{
+			if (!AVMsgBox.IsShowingDialog())
+				AVMsgBox.Show("Reward ", "You earned 1000 Coins!", AVMsgBoxType.OK, delegate(AVMsgBoxResponse response) { });
+			PlayerData.Coins += 1000;
+			GameData.CoinsToSpend = PlayerData.Coins;
+			PlayerData.SaveAll();
+		}
         else if (watched == "bikeBlastMysteryCard")
 		{
 			NMenuManager.Manager.DisplayMenuMysteryCard();

@@ -36,6 +36,7 @@ public class MenuSantaPopup : IMenu
 	{
 		CloseButton.OnClick += BackButtonOnClick;
 		BuyButton.OnClick += BuyButtonOnClick;
+		BuyButtonAfterChristmas.OnClick += BuyButtonOnClick;
 		AVFacebook.Instance.OnLoggedIn += BackButtonOnClick;
 		AVAppConstants.InAppPurchases[santaInAppPos].OnBought += PopupHide;
 	}

@@ -4,7 +4,7 @@ using DalvaTra;
 using AVAds;
 using AVInAppPurchases;
 using System;
-using BMXCharacterBikeIds;
+using static BMXCharacterBikeIds;
 
 public class MenuShop : IMenu
 {

@@ -38,6 +38,7 @@ public class MenuSkeletonPopup : IMenu
     {
         CloseButton.OnClick += BackButtonOnClick;
         BuyButton.OnClick += BuyButtonOnClick;
+        BuyButtonAfterHalloween.OnClick += BuyButtonOnClick;
         AVFacebook.Instance.OnLoggedIn += BackButtonOnClick;
         AVAppConstants.InAppPurchases[skeletonInAppPos].OnBought += new InAppBoughtFunction(PopupHide);
     }

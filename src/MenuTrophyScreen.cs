@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using BMXCharacterBikeIds;
+using static BMXCharacterBikeIds;
 
 public class MenuTrophyScreen : IMenu
 {

@@ -32,7 +32,7 @@ namespace DalvaTra
 		const int maxChecks = 3;
 
 		#endregion
-		string appBackendURL = "https://scores.example/api";
+		public string appBackendURL = "https://scores.example/api";
 
 		static AVScoreboards _Instance = null;
 		#region set up the instance

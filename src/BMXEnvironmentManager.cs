@@ -1,0 +1,12 @@
+// The environment singleton NMenuManager initialises at start.
+public class BMXEnvironmentManager
+{
+	public static readonly BMXEnvironmentManager Instance = new BMXEnvironmentManager();
+
+	public bool Initialised;
+
+	public void Initialise()
+	{
+		Initialised = true;
+	}
+}

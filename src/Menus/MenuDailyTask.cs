@@ -1,0 +1,12 @@
+// The daily task screen: a plain panel whose back button pops it.
+using UnityEngine;
+
+public class MenuDailyTask : IMenu
+{
+	public tk2dUIItem BackButton;
+
+	void Start()
+	{
+		BackButton.OnClick += OnBackButtonPressed;
+	}
+}

@@ -1,0 +1,68 @@
+// The end of a run: score and best, play again or home. HouseAdParts is the Moto X3M house ad (held by MenuMain2).
+using UnityEngine;
+
+public class MenuDeath : IMenu
+{
+	[System.Serializable]
+	public class HouseAdParts
+	{
+		const string MotoPackage = "com.aceviral.motox3m";
+
+		public GameObject AdObject;
+		public tk2dUIItem AdButton, AdCloseButton;
+
+		public void Start()
+		{
+			AdButton.OnClick += AdButtonOnClick;
+			AdCloseButton.OnClick += Hide;
+			Hide();
+		}
+
+		public void Show()
+		{
+			AdObject.SetActive(true);
+		}
+
+		void Hide()
+		{
+			AdObject.SetActive(false);
+		}
+
+		void AdButtonOnClick()
+		{
+			if (!AVAndroidInterface.IsAppInstalled(MotoPackage))
+				Application.OpenURL("https://play.google.com/store/apps/details?id=" + MotoPackage);
+			Hide();
+		}
+	}
+
+	public tk2dUIItem PlayAgainButton, HomeButton;
+	public tk2dTextMesh ScoreText, BestScoreText;
+
+	void Start()
+	{
+		PlayAgainButton.OnClick += PlayAgainOnClick;
+		HomeButton.OnClick += OnBackButtonPressed;
+	}
+
+	public override void Show()
+	{
+		base.Show();
+		ScoreText.text = GameData.ScoreThisRun.ToString("N0");
+		BestScoreText.text = GameData.BestScore.ToString("N0");
+	}
+
+	void PlayAgainOnClick()
+	{
+		NMenuManager.Manager.PopMenu(false);
+		NMenuManager.Manager.RestartGame();
+		NMenuManager.Manager.DisplayPlayMenu();
+	}
+
+	public override void OnBackButtonPressed()
+	{
+		Hide();
+		NMenuManager.Manager.EndGame();
+		NMenuManager.Manager.ClearToMainMenu();
+	}
+}

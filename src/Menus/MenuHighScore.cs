@@ -1,0 +1,25 @@
+// Shows the new best score of the run; continue goes on to the death menu.
+using UnityEngine;
+
+public class MenuHighScore : IMenu
+{
+	public tk2dUIItem ContinueButton;
+	public tk2dTextMesh ScoreText;
+
+	void Start()
+	{
+		ContinueButton.OnClick += OnBackButtonPressed;
+	}
+
+	public override void Show()
+	{
+		base.Show();
+		ScoreText.text = GameData.ScoreThisRun.ToString("N0");
+		GameAudioController.PlayHighScoreSting();
+	}
+
+	public override void OnBackButtonPressed()
+	{
+		NMenuManager.Manager.OnDeathMenuShow(false);
+	}
+}

@@ -1,0 +1,19 @@
+// The first screen: a tap hands on to MenuMain2; back pops it and the empty stack quits.
+using UnityEngine;
+
+public class MenuMain : IMenu
+{
+	public static bool ShownMenuBefore;
+
+	public tk2dUIItem TapButton;
+
+	void Start()
+	{
+		TapButton.OnClick += TapButtonOnClick;
+	}
+
+	void TapButtonOnClick()
+	{
+		NMenuManager.Manager.DisplayMainMenu();
+	}
+}

@@ -1,0 +1,12 @@
+// The missions complete screen: a plain panel whose back button pops it.
+using UnityEngine;
+
+public class MenuMissionsComplete : IMenu
+{
+	public tk2dUIItem BackButton;
+
+	void Start()
+	{
+		BackButton.OnClick += OnBackButtonPressed;
+	}
+}

@@ -1,0 +1,149 @@
+// Stands in for UnityEngine's built-in components (Animation, Renderer, ParticleSystem, Collider, Camera, ...) and attributes; written from the game's callers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class AnimationState
+	{
+		public string name;
+		public float speed = 1f;
+		public float time;
+		internal bool m_Playing;
+		public float length { get { return 1f; } }
+	}
+
+	// Placeholder clips: any name plays and lasts 1 s of game time divided by its speed.
+	public class Animation : Behaviour, IEnumerable
+	{
+		Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+		List<string> m_Queue = new List<string>();
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s;
+				if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new AnimationState { name = name };
+				return s;
+			}
+		}
+		public bool Play(string name)
+		{
+			Stop();
+			AnimationState s = this[name];
+			s.time = 0f;
+			s.m_Playing = true;
+			return true;
+		}
+		public void CrossFade(string name) { Play(name); }
+		public void CrossFade(string name, float fadeLength) { Play(name); }
+		public AnimationState PlayQueued(string name)
+		{
+			if (isPlaying) m_Queue.Add(name); else Play(name);
+			return this[name];
+		}
+		public void Rewind(string name) { this[name].time = 0f; }
+		public void Rewind() { foreach (AnimationState s in m_States.Values) s.time = 0f; }
+		public void Stop() { m_Queue.Clear(); foreach (AnimationState s in m_States.Values) s.m_Playing = false; }
+		public void Stop(string name) { this[name].m_Playing = false; }
+		public bool IsPlaying(string name) { AnimationState s; return m_States.TryGetValue(name, out s) && s.m_Playing; }
+		public bool isPlaying { get { foreach (AnimationState s in m_States.Values) if (s.m_Playing) return true; return false; } }
+
+		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States.Values).GetEnumerator(); }
+		void Update()
+		{
+			foreach (AnimationState s in m_States.Values)
+				if (s.m_Playing && (s.time += Time.deltaTime * Math.Abs(s.speed)) >= s.length) s.m_Playing = false;
+			if (m_Queue.Count > 0 && !isPlaying)
+			{
+				List<string> rest = m_Queue.GetRange(1, m_Queue.Count - 1);
+				Play(m_Queue[0]);
+				m_Queue = rest;
+			}
+		}
+		internal override void Cloned()
+		{
+			Dictionary<string, AnimationState> states = m_States;
+			m_States = new Dictionary<string, AnimationState>();
+			foreach (AnimationState s in states.Values) m_States[s.name] = new AnimationState { name = s.name, speed = s.speed, time = s.time, m_Playing = s.m_Playing };
+			m_Queue = new List<string>(m_Queue);
+		}
+	}
+
+	public class Texture : Object
+	{
+		public int width, height;
+	}
+	public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
+	public class Texture2D : Texture
+	{
+		internal byte[] m_Bytes;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public bool LoadImage(byte[] data) { m_Bytes = data; return data != null && data.Length > 0; }
+		public byte[] EncodeToPNG() { return m_Bytes; }
+	}
+	public sealed class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+	public class Material : Object
+	{
+		public Shader shader;
+		public Texture mainTexture;
+		public Color color = Color.white;
+		Dictionary<string, object> m_Values = new Dictionary<string, object>();
+		public Material(Shader shader) { this.shader = shader; }
+		public void SetTexture(string name, Texture value) { m_Values[name] = value; if (name == "_MainTex") mainTexture = value; }
+		public Texture GetTexture(string name) { object v; return m_Values.TryGetValue(name, out v) ? v as Texture : null; }
+		public void SetFloat(string name, float value) { m_Values[name] = value; }
+		public float GetFloat(string name) { object v; return m_Values.TryGetValue(name, out v) && v is float f ? f : 0f; }
+	}
+	public class Renderer : Component
+	{
+		public Material material;
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public bool enabled = true;
+	}
+	public class MeshRenderer : Renderer { }
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 center, size = Vector3.one;
+	}
+	public class Rigidbody : Component
+	{
+		public bool isKinematic, useGravity = true;
+		public Vector3 velocity;
+	}
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+	}
+	public class AudioLowPassFilter : Behaviour
+	{
+		public float cutoffFrequency = 5000f;
+	}
+
+	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		internal Type m_Type;
+		public RequireComponent(Type type) { m_Type = type; }
+	}
+}

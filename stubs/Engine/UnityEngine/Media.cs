@@ -1,0 +1,44 @@
+// Stands in for UnityEngine's audio (AudioSource, AudioClip, AudioListener): no device, what is played is recorded; written from the game's callers.
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+		public AudioClip() { }
+		public AudioClip(string name) { this.name = name; }
+	}
+
+	public static class AudioListener
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f;
+		public bool loop, mute, playOnAwake = true;
+		bool m_Playing;
+		float m_StartedAt;
+		public bool isPlaying { get { return m_Playing && clip != null && (loop || Time.time - m_StartedAt < clip.length); } }
+		public void Play()
+		{
+			if (clip == null) return;
+			m_Playing = true;
+			m_StartedAt = Time.time;
+			Record(clip, loop ? "loop" : "one-shot", 1f);
+		}
+		public void Stop() { m_Playing = false; }
+		public void Pause() { m_Playing = false; }
+		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) Record(clip, "one-shot", volumeScale); }
+		void Record(AudioClip c, string kind, float scale)
+		{
+			float v = mute ? 0f : volume * scale * AudioListener.volume;
+			StandIn.Record("sound: " + c.name + " " + kind + " vol " + v.ToString("0.##", CultureInfo.InvariantCulture));
+		}
+	}
+}
