@@ -18,6 +18,13 @@ public static class BikeBlastScene
 		{ "InAppItems.inAppArrayPos", Enumerable.Range(0, 9).ToArray() },
 		{ "ResourceItems.inAppArrayPos", new[] { 9 } },
 		{ "ResourceItems.CharacterId", new[] { 5 } } };
+	// Widgets that sit inside another widget the menus show and hide ("children>holder"); a field X also sits in a field XObject.
+	static readonly string[] Holders = ("ConsumableItems PowerupItems>PowerupScroll;InAppItems ResourceItems>InAppScroll;CharacterDataArray>CharacterScroll;"
+		+ "BikeDataArray>BikeScroll;FreeStuff FreeStuffFront FreeStuffBack>FreeButtonObject;GemsCostTextFront GemsCostTextBack ButtonSaveMe>GemButton;ButtonTutorial>TutorialButton;"
+		+ "ButtonVideo>VideoButton;EquipText EquipText2>EquipObject;PriceOrEquipped PriceOrEquipped2 PriceCoin PriceGem>BuyObject;"
+		+ "EquipObject EquippedObject BuyObject>EquipButton;LikeFacebook FacebookRewardFront FacebookRewardBack>FacebookHolder;"
+		+ "LikeTwitter TwitterRewardFront TwitterRewardBack>TwitterHolder;WatchVideo VideoAdRewardFront VideoAdRewardBack>VideoAdHolder;"
+		+ "CardButton0>Cards[0].Card;CardButton1>Cards[1].Card;CardButton2>Cards[2].Card;motoAd.AdButton motoAd.AdCloseButton>motoAd.AdObject").Split(';');
 	static readonly string[] Managers = { "GameAudioController", "AudioManager", "BMXCharaceBikeManager", "PoolingManager", "AnimationSpeedController",
 		"BMXEnvironmentManager", "InGameFacebookFriends", "csGranRun", "GamePlayer" };
 	static readonly string[] Popups = { "MenuPause", "MenuResurrection", "MenuNotEnoughGems", "MenuWeeklyLeaderboardReward", "MenuFreeGemsInfoPanel" };
@@ -32,6 +39,8 @@ public static class BikeBlastScene
 		StandIn.PrefsFile = prefsFile;
 		StandInPlayer.Reset();
 		MenuMain.ShownMenuBefore = false;
+		GameData.GameState = GameState.MainMenu;
+		GameData.IsPaused = false;
 		AnimationSpeedController.AnimationPauseList.Clear();
 		StandInPlayer.Id = playerId;
 		StandInPlayer.FriendIds = friendIds ?? new string[0];
@@ -64,6 +73,16 @@ public static class BikeBlastScene
 			Component c = s_Shared.Values.First(v => v.gameObject == r);
 			Transform p = c is IMenu ? ((IMenu)c).Panel.transform : r.transform;
 			Fill(c, p, "", null, 0);
+			Transform[] all = p.GetComponentsInChildren<Transform>(true);
+			foreach (Transform w in all)
+			{
+				string key = w.name.Split('[')[0], holder = w.name + "Object";
+				foreach (string[] e in Holders.Select(x => x.Split('>')).Where(e => e[0].Split(' ').Contains(key) || e[0].Split(' ').Contains(w.name)))
+					holder = e[1];
+				Transform h = all.FirstOrDefault(x => x.name == holder);
+				if (h != null)
+					w.parent = h;
+			}
 		}
 		s_Obstacle = new GameObject("Obstacle");
 		s_Obstacle.SetActive(false);
@@ -119,7 +138,7 @@ public static class BikeBlastScene
 			return new AudioClip { name = name };
 		if (t == typeof(Material))
 			return new Material((Shader)null);
-		bool nested = t.IsClass && t.IsSerializable && t.Assembly == s_Game && !typeof(UnityEngine.Object).IsAssignableFrom(t);
+		bool nested = t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly == s_Game && !typeof(UnityEngine.Object).IsAssignableFrom(t);
 		if (!nested && t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))
 			return null;
 		Component shared;
@@ -214,11 +233,14 @@ public static class BikeBlastScene
 	{
 		var s = new System.Text.StringBuilder("== " + (TopMenu == null ? "(no menu)" : TopMenu.GetType().Name) + "\n");
 		var active = StandIn.AllObjects().Where(g => g != null && g.activeInHierarchy).ToList();
+		string last = null;
 		foreach (GameObject g in active)
 		{
 			tk2dTextMesh text = g.GetComponent<tk2dTextMesh>();
-			if (text != null && !string.IsNullOrEmpty(text.text))
-				s.Append("  " + g.name + ": " + text.text.Replace("\n", " ") + "\n");
+			if (text == null || string.IsNullOrEmpty(text.text) || text.text == last && (g.name.EndsWith("Back") || g.name.EndsWith("2")))
+				continue;
+			s.Append("  " + g.name + ": " + text.text.Replace("\n", " ") + "\n");
+			last = text.text;
 		}
 		s.Append(" ");
 		foreach (GameObject g in active)

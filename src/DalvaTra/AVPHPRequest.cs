@@ -27,8 +27,7 @@ namespace DalvaTra
 		public IEnumerator PerformRequest(bool post)
 		{
 			WWW www = post ? new WWW(m_URL, m_Form) : new WWW(m_URL);
-			while (!www.isDone)
-				yield return null;
+			yield return www;
 			if (!string.IsNullOrEmpty(www.error))
 			{
 				DidErrorOccur = true;

@@ -8,31 +8,31 @@ public class MenuDeath : IMenu
 	{
 		const string MotoPackage = "com.aceviral.motox3m";
 
-		public GameObject AdObject;
 		public tk2dUIItem AdButton, AdCloseButton;
 
 		public void Start()
 		{
 			AdButton.OnClick += AdButtonOnClick;
-			AdCloseButton.OnClick += Hide;
-			Hide();
+			AdCloseButton.OnClick += () => SetShown(false);
+			SetShown(false);
 		}
 
 		public void Show()
 		{
-			AdObject.SetActive(true);
+			SetShown(true);
 		}
 
-		void Hide()
+		void SetShown(bool shown)
 		{
-			AdObject.SetActive(false);
+			AdButton.gameObject.SetActive(shown);
+			AdCloseButton.gameObject.SetActive(shown);
 		}
 
 		void AdButtonOnClick()
 		{
 			if (!AVAndroidInterface.IsAppInstalled(MotoPackage))
 				Application.OpenURL("https://play.google.com/store/apps/details?id=" + MotoPackage);
-			Hide();
+			SetShown(false);
 		}
 	}
 

@@ -33,7 +33,8 @@ namespace DalvaTra
 
 		public void PublishNewScore(int score)
 		{
-			StandIn.Record("AVFacebook: published score " + score);
+			if (m_LoggedIn)
+				StandIn.Record("AVFacebook: published score " + score);
 		}
 	}
 }

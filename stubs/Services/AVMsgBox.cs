@@ -29,7 +29,7 @@ public static class AVMsgBox
 		Message = message;
 		Type = type;
 		m_Callback = callback;
-		StandIn.Record("AVMsgBox: " + title + " - " + message + " [" + type + "]");
+		StandIn.Record("AVMsgBox: " + title + " - " + message.Replace("\n", " ") + " [" + type + "]");
 	}
 
 	public static void Answer(AVMsgBoxResponse response)
