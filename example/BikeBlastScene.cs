@@ -26,7 +26,7 @@ public static class BikeBlastScene
 		+ "LikeTwitter TwitterRewardFront TwitterRewardBack>TwitterHolder;WatchVideo VideoAdRewardFront VideoAdRewardBack>VideoAdHolder;"
 		+ "CardButton0>Cards[0].Card;CardButton1>Cards[1].Card;CardButton2>Cards[2].Card;motoAd.AdButton motoAd.AdCloseButton>motoAd.AdObject").Split(';');
 	static readonly string[] Managers = { "GameAudioController", "AudioManager", "BMXCharaceBikeManager", "PoolingManager", "AnimationSpeedController",
-		"BMXEnvironmentManager", "InGameFacebookFriends", "csGranRun", "GamePlayer" };
+		"InGameFacebookFriends", "csGranRun", "GamePlayer" };
 	static readonly string[] Popups = { "MenuPause", "MenuResurrection", "MenuNotEnoughGems", "MenuWeeklyLeaderboardReward", "MenuFreeGemsInfoPanel" };
 
 	static Assembly s_Game = typeof(IMenu).Assembly;
@@ -138,7 +138,7 @@ public static class BikeBlastScene
 			return new AudioClip { name = name };
 		if (t == typeof(Material))
 			return new Material((Shader)null);
-		bool nested = t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly == s_Game && !typeof(UnityEngine.Object).IsAssignableFrom(t);
+		bool nested = t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly == s_Game && !typeof(UnityEngine.Object).IsAssignableFrom(t);
 		if (!nested && t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))
 			return null;
 		Component shared;

@@ -14,9 +14,9 @@ static class Program
 	{
 		string scores = "http://127.0.0.1:5080", player = "player1", prefs = null;
 		string[] friends = new string[0];
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		for (int i = 0; i < args.Length; i += 2)
 		{
-			switch (args[i])
+			switch (i + 1 < args.Length ? args[i] : "")
 			{
 				case "--scores": scores = args[i + 1]; break;
 				case "--player": player = args[i + 1]; break;
@@ -52,6 +52,8 @@ static class Program
 			if (lines.TryTake(out line))
 				settle = Run(line.Trim());
 		}
+		if (StandIn.QuitRequested)
+			Console.WriteLine("== the game quit");
 		PlayerPrefs.Save();
 		return 0;
 	}
@@ -83,7 +85,7 @@ static class Program
 			Console.WriteLine("! " + e.Message);
 			return 0;
 		}
-		return 3;
+		return 15;
 	}
 
 	static void Print()
