@@ -47,6 +47,8 @@ public static class BikeBlastScene
 		DalvaTra.AVScoreboards.Instance.appBackendURL = scoresUrl;
 		s_Shared = new Dictionary<Type, Component>();
 		var roots = new List<GameObject>();
+		// NMenuManager is made first, so its Start (which loads the saved data) runs before the menus' Start, and woken last.
+		GameObject manager = Root("NMenuManager", typeof(NMenuManager), roots);
 		GameObject ui = Root("UIRoot", typeof(UIRoot), roots);
 		ui.AddComponent<NGUIResolutionManager>();
 		foreach (string n in Managers)
@@ -67,7 +69,8 @@ public static class BikeBlastScene
 			menu.RequiresPaintSplat = !popup && t.Name != "MenuPlay" && !t.Name.StartsWith("MenuMain");
 			menu.ShouldPlayMusic = t.Name != "MenuPause" && t.Name != "MenuResurrection";
 		}
-		Root("NMenuManager", typeof(NMenuManager), roots);
+		roots.Remove(manager);
+		roots.Add(manager);
 		foreach (GameObject r in roots)
 		{
 			Component c = s_Shared.Values.First(v => v.gameObject == r);

@@ -14,7 +14,7 @@ public class MenuJobsTests : IDisposable
 	}
 
 	// The scene up to MenuMain2 with its buttons in; setup runs before the first frame (prefs, date).
-	static MenuMain2 Home(Action setup = null, int coins = 0, int gems = 0)
+	static void Home(Action setup = null, int coins = 0, int gems = 0)
 	{
 		BikeBlastScene.Build("http://127.0.0.1:1", "player1", null);
 		Achievements.LoadAll();
@@ -26,7 +26,6 @@ public class MenuJobsTests : IDisposable
 		BikeBlastScene.Step(0.1f);
 		BikeBlastScene.Tap("TapButton");
 		BikeBlastScene.Step(7f);
-		return (MenuMain2)BikeBlastScene.TopMenu;
 	}
 
 	static void Open(string button, float seconds = 0.5f)
@@ -56,13 +55,6 @@ public class MenuJobsTests : IDisposable
 	static int[] Wealth()
 	{
 		return new[] { PlayerData.Coins, PlayerData.Gems, PlayerData.SuperBoost, PlayerData.DeathRocket, PlayerData.Helmet, CardTokens.Sum(t => t.CurrentTokens) };
-	}
-
-	// From the mystery card popup: a card bought with coins, picked, and its reward shown.
-	static void BuyAndPickCard()
-	{
-		Open("BuyNow", 1.3f);
-		Open("CardButton0", 1.1f);
 	}
 
 	[Fact]
@@ -220,10 +212,10 @@ public class MenuJobsTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(Tokens.TokenType.BUBBLES, "CONGRATULATIONS!\nBUBBLES UNLOCKED", "MenuMain2")]
-	[InlineData(Tokens.TokenType.ERICA_BIKE, "CONGRATULATIONS!\nDIVA UNLOCKED", "MenuMain2")]
-	[InlineData(Tokens.TokenType.SANTA, "CONGRATULATIONS!\nSANTA AND RUDOLPH\nUNLOCKED", "MenuMain2")]
-	public void CharacterUnlockScreen_NamesAndShowsItThenContinues(Tokens.TokenType type, string title, string back)
+	[InlineData(Tokens.TokenType.BUBBLES, "CONGRATULATIONS!\nBUBBLES UNLOCKED")]
+	[InlineData(Tokens.TokenType.ERICA_BIKE, "CONGRATULATIONS!\nDIVA UNLOCKED")]
+	[InlineData(Tokens.TokenType.SANTA, "CONGRATULATIONS!\nSANTA AND RUDOLPH\nUNLOCKED")]
+	public void CharacterUnlockScreen_NamesAndShowsItThenContinues(Tokens.TokenType type, string title)
 	{
 		Home();
 		MenuCardCharacterUnlock unlock = Menu<MenuCardCharacterUnlock>();
@@ -233,7 +225,7 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(title, unlock.CharacterTitle.text);
 		Assert.Equal(1, unlock.CharacterHolder.transform.childCount);
 		Open("TapToContinue");
-		Assert.Equal(back, Top);
+		Assert.Equal("MenuMain2", Top);
 		Assert.False(GameData.UnlockedSanta);
 	}
 
@@ -427,7 +419,8 @@ public class MenuJobsTests : IDisposable
 		panel.Show();
 		Open("ButtonGetFreeGems", 1f);
 		Assert.Equal(0, PlayerData.Gems);
-		Open("ButtonGetFreeGems", 0.1f);
+		BikeBlastScene.Tap("ButtonGetFreeGems");
+		Assert.Equal(5, PlayerData.Gems);
 		panel.Show();
 		Open("ButtonGetFreeGems", 1f);
 		BikeBlastScene.Tap("ButtonGetFreeGems");
@@ -446,7 +439,8 @@ public class MenuJobsTests : IDisposable
 		Open("MysteryCards");
 		for (int i = 0; i < 300 && !CharacterData.Corey.IsUnlocked(0); i++)
 		{
-			BuyAndPickCard();
+			Open("BuyNow", 1.3f);
+			Open("CardButton0", 1.1f);
 			Assert.Equal(!CharacterData.Corey.IsUnlocked(0), CoreyToken.Instance.CanReceive);
 			Open("TapToContinue");
 		}

@@ -76,7 +76,7 @@ public class RunJobsTests
 		}
 		Assert.Equal(3, PlayerData.Gems);
 		Crash();
-		Key(KeyCode.Escape);
+		Key(KeyCode.Escape, 0.4f);
 		S.Tap("CloseButton");
 		S.Step(0.4f);
 		S.Tap("ContinueButton");
@@ -161,11 +161,10 @@ public class RunJobsTests
 		MainMenu(() => { PlayerData.Revived = true; GameData.BestScore = best; });
 		if (signedIn)
 			DalvaTra.AVFacebook.Instance.Login();
+		PlayerData.Helmet = 0;  // the sign-in reward's helmets would absorb the crash
 		Play();
 		Crash();
-		StandIn.TakeHappened();
 		Key(KeyCode.Escape);
-		Console.Error.WriteLine("DBG " + string.Join(" / ", NMenuManager.Manager.MenuStack.Select(m => m.GetType().Name)) + "\n" + string.Join("\n", StandIn.TakeHappened()));
 		Assert.Equal(menu, Top);
 		Assert.Equal(Math.Max(best, GameData.ScoreThisRun), GameData.BestScore);
 	}
@@ -278,7 +277,7 @@ public class RunJobsTests
 		Assert.Equal(GameData.ScoreThisRun.ToString("N0"), Text("ScoreText"));
 		Crash();
 		Assert.Equal("MenuResurrection", Top);
-		S.Step(3f);
+		S.Step(3.5f);
 		Assert.Equal("MenuFacebookPopup", Top);
 		S.Tap("CloseButton");
 		S.Step(0.4f);
@@ -292,7 +291,7 @@ public class RunJobsTests
 		Assert.Equal("MenuPlay", Top);
 		Assert.True(GameData.ScoreThisRun < GameData.BestScore);
 		Crash();
-		Key(KeyCode.Escape);
+		Key(KeyCode.Escape, 0.4f);
 		S.Tap("CloseButton");
 		S.Step(0.4f);
 		Assert.Equal("MenuDeath", Top);
