@@ -42,6 +42,8 @@ public static class BikeBlastScene
 		GameData.GameState = GameState.MainMenu;
 		GameData.IsPaused = false;
 		AnimationSpeedController.AnimationPauseList.Clear();
+		foreach (AVInAppPurchases.InAppProduct product in AVAppConstants.InAppPurchases)
+			product.OnBought = null;
 		StandInPlayer.Id = playerId;
 		StandInPlayer.FriendIds = friendIds ?? new string[0];
 		DalvaTra.AVScoreboards.Instance.appBackendURL = scoresUrl;

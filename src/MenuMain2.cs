@@ -329,7 +329,7 @@ public class MenuMain2 : IMenu {
 			FreeStuffFront.text = string.Empty + 1;
 			FreeStuffBack.text = string.Empty + 1;
 
-            if (AVUnityAdsManager.Instance.VideoAvailable("rewardedVideoZoneGem"))
+            if (AVUnityAdsManager.Instance.VideoAvailable("rewardedVideoZoneGem") && PlayerData.CanShowGemVideo())
 			{
 				FreeStuff.gameObject.SetActive(true);
 			}

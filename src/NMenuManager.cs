@@ -118,6 +118,7 @@ public class NMenuManager : IMenuManager
         SetPaintSplatSize();
 
         LoadGameData();
+        Achievements.LoadAll();
 		DisplayMainMenu();
         
         CheckForFacebookConnection();

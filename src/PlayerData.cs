@@ -82,6 +82,7 @@ public static class PlayerData
 
 	public static void SaveAll()
 	{
+		Achievements.SaveAll();
 		PlayerPrefs.Save();
 	}
 

@@ -62,7 +62,7 @@ public class DataRulesTests
 		Assert.Equal(bike >= 0, BikeData.GetDataForID(bike >= 0 ? bike : 11).IsUnlocked);
 		Assert.Equal(type == Tokens.TokenType.SANTA, GameData.UnlockedSanta);
 		Assert.Equal(type == Tokens.TokenType.SKELETON, GameData.UnlockedSkeleton);
-		Assert.Equal(type == Tokens.TokenType.ERICA, AVGooglePlayInterface.Unlocked.Contains("CgkIh7O04PIPEAIQIg"));   // "Legit..."
+		Assert.Equal(type == Tokens.TokenType.ERICA, AVGooglePlayInterface.Unlocked.Contains("CgkIh7O04PIPEAIQIg")); // "Legit..."
 		GameData.UnlockedSanta = GameData.UnlockedSkeleton = false;
 	}
 
@@ -119,7 +119,7 @@ public class DataRulesTests
 		p[0].OnBought += count;
 		try
 		{
-			AVInAppUnity.Instance.RequestPurchase(p[0]);                            // unpaid: nothing
+			AVInAppUnity.Instance.RequestPurchase(p[0]); // unpaid: nothing
 			Assert.Equal(new[] { 0, 0 }, new[] { PlayerData.Coins, bought });
 			AVInAppUnity.Instance.CompletePurchaseForTest(p[0]);
 			AVInAppUnity.Instance.CompletePurchaseForTest(p[5]);
@@ -132,7 +132,7 @@ public class DataRulesTests
 
 		AVInAppUnity.Instance.CompletePurchaseForTest(p[9]);
 		Assert.True(CharacterData.GetDataForID(5).IsUnlocked() && BikeData.DaredevilBike.IsUnlocked);
-		Assert.Contains("CgkIh7O04PIPEAIQEw", AVGooglePlayInterface.Unlocked);                              // The Man Without Fear
+		Assert.Contains("CgkIh7O04PIPEAIQEw", AVGooglePlayInterface.Unlocked); // The Man Without Fear
 		AVInAppUnity.Instance.CompletePurchaseForTest(p[10]);
 		Assert.True(CharacterData.Santa.IsUnlocked() && BikeData.SantaBike.IsUnlocked);
 		Assert.Equal(new[] { 110000, 95, 5, 5, 5 }, new[] { PlayerData.Coins, PlayerData.Gems, PlayerData.Helmet, PlayerData.DeathRocket, PlayerData.SuperBoost });
@@ -151,7 +151,7 @@ public class DataRulesTests
 		max.Unlock(1);
 		Assert.True(max.IsUnlocked(1));
 		leon.Unlock(1);
-		Assert.False(leon.IsUnlocked(1));                                          // Leon has no second costume
+		Assert.False(leon.IsUnlocked(1)); // Leon has no second costume
 		Assert.False(leon.IsUnlocked() || CharacterData.GetDataForID(3).IsUnlocked(0));
 		Assert.Null(CharacterData.GetDataForID(19));
 	}
@@ -194,7 +194,7 @@ public class DataRulesTests
 		Mission.AddProgressToMissions(MissionType.PurchaseAnItem, 3);
 		Assert.Equal(5f, purchase.Progress);
 		Mission.AddProgressToMissions(MissionType.PurchaseAnItem, 1);
-		Assert.Equal(1f, Achievements.AchievementsArray[17].Progress);            // Mission Possible counts once
+		Assert.Equal(1f, Achievements.AchievementsArray[17].Progress); // Mission Possible counts once
 		Assert.Equal(1, AVGooglePlayInterface.Steps["CgkIh7O04PIPEAIQFA"]);
 		Assert.Equal(0f, Mission.CurrentMissions.First(m => m.Type == MissionType.Revive).Progress);
 	}

@@ -27,20 +27,20 @@ public class PartsTests
 	{
 		Fresh();
 		Achievements[] a = Achievements.AchievementsArray;
-		Achievements.AddProgressToAchievements(AchievementType.Crash, 1f);          // [12] Crash Test Dummy, incremental 100 steps
+		Achievements.AddProgressToAchievements(AchievementType.Crash, 1f); // [12] Crash Test Dummy, incremental 100 steps
 		Assert.Equal(1f, a[12].Progress);
 		Assert.Equal(1, AVGooglePlayInterface.Steps["CgkIh7O04PIPEAIQDg"]);
 		Achievements.AddExactProgressToAchievements(AchievementType.CollectExactCoins, 434f);
-		Assert.Equal(434f, a[9].Progress);                                         // Best Since Day One: completed, unlocked, saved
+		Assert.Equal(434f, a[9].Progress); // Best Since Day One: completed, unlocked, saved
 		Assert.Equal(0f, a[8].Progress);
 		Assert.Equal(new[] { "CgkIh7O04PIPEAIQCQ" }, AVGooglePlayInterface.Unlocked);
 		Assert.Equal(434, PlayerData.GetIntSecure("AchievBest Since Day One"));
-		Achievements.AddProgressToSpecificAchievements(0, 500f);                    // Point Horde: one run, goal 100000
+		Achievements.AddProgressToSpecificAchievements(0, 500f); // Point Horde: one run, goal 100000
 		Assert.Equal(500f, a[0].Progress);
 		Assert.DoesNotContain("CgkIh7O04PIPEAIQAA", AVGooglePlayInterface.Unlocked);
 		Achievements.ResetOneRunAchievements();
 		Assert.Equal(new[] { 0f, 434f, 1f }, new[] { a[0].Progress, a[9].Progress, a[12].Progress });
-		Achievements.AddProgressToAchievements(AchievementType.RankUp, 2f);        // rank-up steps count one ahead
+		Achievements.AddProgressToAchievements(AchievementType.RankUp, 2f); // rank-up steps count one ahead
 		Assert.Equal(3, AVGooglePlayInterface.Steps["CgkIh7O04PIPEAIQGw"]);
 
 		Achievements.SaveAll();
@@ -71,13 +71,13 @@ public class PartsTests
 		Assert.False(BikeData.GetIsSpecialCostume(8));
 		Assert.Equal(new[] { "Old Red", "Envy", "Low Low", "Trax", "Wild", "Daredevil", "Storm", "Bolt" }, BikeData.GetOrderedCharacters().Select(b => b.Name));
 
-		BikeData.NinjaBike.SetAsSelected();                                          // locked: not selected
+		BikeData.NinjaBike.SetAsSelected(); // locked: not selected
 		Assert.Equal(0, PlayerData.BikeSelected);
 		BikeData.NinjaBike.UnlockAndSelect();
 		Assert.True(BikeData.NinjaBike.IsUnlocked && BikeData.NinjaBike.IsEquipped);
 		Assert.Equal(3, PlayerData.BikeSelected);
 		Assert.NotEqual("1", PlayerPrefs.GetString("BikeNinjaUnlocked"));
-		PlayerPrefs.SetInt("BikeSamUnlock", 1);                                      // a hand-edited unlock does not count
+		PlayerPrefs.SetInt("BikeSamUnlock", 1); // a hand-edited unlock does not count
 		PlayerPrefs.SetString("BikeCoreyUnlocked", PlayerPrefs.GetString("BikeNinjaUnlocked"));
 		Assert.False(BikeData.SamBike.IsUnlocked || BikeData.CoreyBike.IsUnlocked);
 
@@ -173,7 +173,7 @@ public class PartsTests
 		BikeBlastScene.Step(0.05f);
 		Assert.Equal(PlayerAnimation.AnimationState.JUMPING, anim.m_playerAnimationState);
 		Assert.Contains(new[] { "Jump", "Sumersault", "JumpSpin" }, rider.IsPlaying);
-		BikeBlastScene.Step(1.2f);                                                  // lands and rides on
+		BikeBlastScene.Step(1.2f); // lands and rides on
 		Assert.Equal(PlayerAnimation.AnimationState.RUNNING, anim.m_playerAnimationState);
 		Assert.True(rider.IsPlaying("Ride"));
 		StandIn.PressKey(KeyCode.DownArrow);
@@ -192,7 +192,7 @@ public class PartsTests
 			tricks.Add(new[] { "Jump", "Sumersault", "JumpSpin" }.First(rider.IsPlaying));
 		}
 		Assert.Equal(3, tricks.Count);
-		anim.UpdateAnimationSpeeds(0.5f);                                            // slow motion slows tricks and slides, not the ride
+		anim.UpdateAnimationSpeeds(0.5f); // slow motion slows tricks and slides, not the ride
 		Assert.Equal(new[] { 0.5f, 0.5f, 0.35f, 1f }, new[] { rider["Jump"].speed, rider["Jetpack"].speed, rider["DuckSlide"].speed, rider["Ride"].speed });
 		anim.UpdateAnimationSpeeds(2f);
 		Assert.Equal(new[] { 1f, 0.7f }, new[] { rider["JumpSpin"].speed, rider["DuckSlide"].speed });
@@ -211,7 +211,7 @@ public class PartsTests
 		Assert.Equal(PlayerAnimation.AnimationState.RUNNING, anim.m_playerAnimationState);
 		anim.RampJump();
 		Assert.True(rider.IsPlaying("RampTrick1") && anim.m_playerAnimationState == PlayerAnimation.AnimationState.RAMP_JUMP);
-		anim.JumpDrop(0f, false, 1f);                                                // no drop during the ramp trick
+		anim.JumpDrop(0f, false, 1f); // no drop during the ramp trick
 		Assert.False(rider.IsPlaying("JumpDrop"));
 		BikeBlastScene.Step(1.1f);
 		anim.JumpDrop(0f, false, 1f);
@@ -220,7 +220,7 @@ public class PartsTests
 		Assert.True(rider.IsPlaying("JumpLand") && anim.m_playerAnimationState == PlayerAnimation.AnimationState.RUNNING);
 
 		GameData.HelmetQuantity = 1;
-		BikeBlastScene.Hit("HIT_DUCK");                                              // the helmet takes the hit
+		BikeBlastScene.Hit("HIT_DUCK"); // the helmet takes the hit
 		Assert.True(rider.IsPlaying("HelmetHit") && anim.m_playerAnimationState == PlayerAnimation.AnimationState.HELMET_HIT);
 		Assert.Equal(0, PlayerData.Helmet);
 		BikeBlastScene.Hit("HIT_DUCK");
@@ -236,7 +236,7 @@ public class PartsTests
 			Assert.Equal(d.Item3, anim.m_playerAnimationState.ToString());
 		}
 		List<string> sounds = StandIn.TakeHappened().Where(l => l.StartsWith("sound: ")).ToList();
-		Assert.Equal(2, sounds.Count);                                               // car skid, water splash
+		Assert.Equal(2, sounds.Count); // car skid, water splash
 		Assert.Contains(sounds, s => s.Contains("WaterSplash"));
 	}
 
@@ -254,12 +254,12 @@ public class PartsTests
 		Assert.True(glider.GetComponent<Animation>().IsPlaying("Close") && rider.IsPlaying("MegaRampFly2Drop"));
 		Assert.Equal(PlayerAnimation.AnimationState.FALLING, anim.m_playerAnimationState);
 		BikeBlastScene.Step(1.1f);
-		Assert.False(glider.activeSelf);                                             // folded away once closed
+		Assert.False(glider.activeSelf); // folded away once closed
 
 		anim.StartHelicopter();
 		Assert.True(rider.IsPlaying("Chopper") && anim.m_playerAnimationState == PlayerAnimation.AnimationState.HELICOPTER_START);
 		anim.CheckRightAnimationPlaying(false, PlayerState.BoostHelicopter);
-		anim.Slide();                                                                // nothing but the chopper while boosting
+		anim.Slide(); // nothing but the chopper while boosting
 		Assert.False(rider.IsPlaying("DuckSlide"));
 		anim.ContinueHelicopter();
 		BikeBlastScene.Step(1.1f);
@@ -309,7 +309,7 @@ public class PartsTests
 			GameData.GameState = GameState.Playing;
 			GameData.UpdateTimeMultiplier = 0.5f;
 			StandIn.Frame(0.03f);
-			Assert.Equal(new[] { 0.5f, 0.5f }, speeds());                             // resumed at the current speed
+			Assert.Equal(new[] { 0.5f, 0.5f }, speeds()); // resumed at the current speed
 			GameData.UpdateTimeMultiplier = 0.25f;
 			StandIn.Frame(0.03f);
 			Assert.Equal(new[] { 0.25f, 0.25f }, speeds());
@@ -319,7 +319,7 @@ public class PartsTests
 			GameData.TutorialSpeed = 1f;
 			StandIn.Frame(0.03f);
 			Assert.Equal(new[] { 0.25f, 0.25f }, speeds());
-			anims[1].gameObject.SetActive(false);                                     // unregistered while disabled
+			anims[1].gameObject.SetActive(false); // unregistered while disabled
 			GameData.GameState = GameState.Pause;
 			StandIn.Frame(0.03f);
 			Assert.Equal(new[] { 0f, 0.25f }, speeds());

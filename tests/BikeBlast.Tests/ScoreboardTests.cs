@@ -77,13 +77,12 @@ public class ScoreboardTests
 			GameData.BestScore = 8000;
 			GameData.BestScoreWeekly = 2000;
 			AVScoreboards board = AVScoreboards.Instance;
-			try {
-			RunJobsTests.Until(() => board.userOverallScores != null && board.userOverallScores.Select(u => u.Score).SequenceEqual(new[] { 8000, 5000 })
+			User me = null;
+			RunJobsTests.Until(() => { lock (server.Users) me = server.Users.FirstOrDefault(u => u.P == "p1"); return me != null && me.Best == 8000 && me.Weeks.GetValueOrDefault(10) == 2000 && Logged("Post All Time Score Success"); });
+			board.LoadScores();  // a board asked for before the posts may answer after the one asked for after them (AVScoreboards keeps the last answer)
+			RunJobsTests.Until(() => board.userOverallScores.Select(u => u.Score).SequenceEqual(new[] { 8000, 5000 })
 				&& board.userWeeklyScores.Select(u => u.score).SequenceEqual(new[] { 23000, 22000, 16000, 2000 }));
-			} catch (Exception) { Console.Error.WriteLine("DBG " + string.Join(",", board.userOverallScores.Select(u => u.Score + u.FriendStatus)) + " | " + string.Join(",", board.userWeeklyScores.Select(u => u.score + u.FriendStatus)) + "\n" + string.Join("\n", StandIn.Happened)); throw; }
-			User me = server.Users.Single(u => u.P == "p1");
-			Assert.Equal(8000, me.Best);
-			Assert.Equal(2000, me.Weeks[10]);
+			Assert.Equal(6, server.Users.Count);
 			Assert.Equal(me.Id, board.GetUserId());
 			Assert.Equal(me.Id, PlayerPrefs.GetString("scoreboardUserId"));
 			Assert.Equal(new[] { "me", "friend" }, board.userOverallScores.Select(u => u.FriendStatus));
