@@ -220,7 +220,8 @@ public class RunJobsTests
 		S.Step(0.4f);
 		Assert.True(DalvaTra.AVFacebook.Instance.IsLoggedIn());
 		Assert.Equal(next, Top);
-		Assert.Null(inRun ? null : S.Find("RobotButton"));
+		if (!inRun)
+			Assert.Null(S.Find("RobotButton"));
 	}
 
 	[Fact]
@@ -259,7 +260,8 @@ public class RunJobsTests
 		S.Step(0.1f);
 		StandIn.TakeHappened();
 		S.Tap("TapButton");
-		Assert.Equal(clip == null ? new string[0] : new[] { "sound: " + clip }, StandIn.TakeHappened().Where(h => h.Contains("UIClick")).Select(h => h.Split(' ')[0] + " " + h.Split(' ')[1]));
+		string[] clicks = StandIn.TakeHappened().Where(h => h.StartsWith("sound: ") && h.Contains("UIClick")).Select(h => h.Split(' ')[1]).ToArray();
+		Assert.Equal(clip == null ? new string[0] : new[] { clip }, clicks);
 	}
 
 	[Fact]
