@@ -83,21 +83,10 @@ namespace ScoreServer
 			}
 		}
 
+		// The game's WWWForm posts its fields url-encoded.
 		static NameValueCollection ReadForm(HttpListenerRequest q)
 		{
-			string body = new StreamReader(q.InputStream, Encoding.UTF8).ReadToEnd();
-			string type = q.ContentType ?? "";
-			if (!type.StartsWith("multipart/"))
-				return HttpUtility.ParseQueryString(body);
-			NameValueCollection f = new NameValueCollection();
-			string boundary = "--" + type.Substring(type.IndexOf("boundary=") + 9).Trim('"');
-			foreach (string part in body.Split(boundary))
-			{
-				int n = part.IndexOf("name=") + 5, e = part.IndexOf("\r\n\r\n");
-				if (n >= 5 && e >= 0)
-					f[part.Substring(n).Split(';', '\r')[0].Trim('"')] = part.Substring(e + 4).TrimEnd('\r', '\n');
-			}
-			return f;
+			return HttpUtility.ParseQueryString(new StreamReader(q.InputStream, Encoding.UTF8).ReadToEnd());
 		}
 
 		Dictionary<string, object> Answer(string action, NameValueCollection f)
