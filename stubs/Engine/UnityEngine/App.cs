@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's Debug, Screen, Application, SystemInfo and Resources; written from the game's callers.
+// Stands in for UnityEngine's Debug, Screen, Application and Resources; written from the game's callers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,12 +9,7 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Write("log: ", message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Write("log: ", message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("error: ", message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { Write("error: ", exception); }
 		static void Write(string kind, object message)
 		{
 			string line = kind + (message == null ? "Null" : message.ToString());
@@ -28,26 +23,17 @@ namespace UnityEngine
 		public static int width = 800, height = 480;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static void OpenURL(string url) { StandIn.Record("url: " + url); }
 		public static void Quit() { PlayerPrefs.Save(); StandIn.QuitRequested = true; }
 	}
 
-	public static class SystemInfo
-	{
-		public static string deviceUniqueIdentifier { get { return "standin-device-0001"; } }
-	}
 
 	public static class Resources
 	{
 		internal static Dictionary<string, GameObject> s_Loaded = new Dictionary<string, GameObject>();
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		// A blank placeholder prefab (an asset outside the scene, with an Animation) when Resources/<path>.prefab ships with the program.
 		public static Object Load(string path, Type type)
 		{

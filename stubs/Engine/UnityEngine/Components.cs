@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's built-in components (Animation, Renderer, ParticleSystem, Collider, Camera, ...) and attributes; written from the game's callers.
+// Stands in for UnityEngine's built-in components (Animation, Renderer, ParticleSystem, Collider, ...) and attributes; written from the game's callers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,7 +37,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public AnimationState PlayQueued(string name)
 		{
 			if (isPlaying) m_Queue.Add(name); else Play(name);
@@ -46,7 +45,6 @@ namespace UnityEngine
 		public void Rewind(string name) { this[name].time = 0f; }
 		public void Rewind() { foreach (AnimationState s in m_States.Values) s.time = 0f; }
 		public void Stop() { m_Queue.Clear(); foreach (AnimationState s in m_States.Values) s.m_Playing = false; }
-		public void Stop(string name) { this[name].m_Playing = false; }
 		public bool IsPlaying(string name) { AnimationState s; return m_States.TryGetValue(name, out s) && s.m_Playing; }
 		public bool isPlaying { get { foreach (AnimationState s in m_States.Values) if (s.m_Playing) return true; return false; } }
 
@@ -82,7 +80,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public bool LoadImage(byte[] data) { m_Bytes = data; return data != null && data.Length > 0; }
-		public byte[] EncodeToPNG() { return m_Bytes; }
 	}
 	public sealed class Shader : Object
 	{
@@ -91,19 +88,14 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
-		public Texture mainTexture;
-		public Color color = Color.white;
 		Dictionary<string, object> m_Values = new Dictionary<string, object>();
 		public Material(Shader shader) { this.shader = shader; }
-		public void SetTexture(string name, Texture value) { m_Values[name] = value; if (name == "_MainTex") mainTexture = value; }
-		public Texture GetTexture(string name) { object v; return m_Values.TryGetValue(name, out v) ? v as Texture : null; }
+		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
 		public void SetFloat(string name, float value) { m_Values[name] = value; }
-		public float GetFloat(string name) { object v; return m_Values.TryGetValue(name, out v) && v is float f ? f : 0f; }
 	}
 	public class Renderer : Component
 	{
 		public Material material;
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public bool enabled = true;
 	}
 	public class MeshRenderer : Renderer { }
@@ -117,28 +109,14 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
 	}
 	public class BoxCollider : Collider
 	{
-		public Vector3 center, size = Vector3.one;
-	}
-	public class Rigidbody : Component
-	{
-		public bool isKinematic, useGravity = true;
-		public Vector3 velocity;
-	}
-	public class Camera : Behaviour
-	{
-		public float fieldOfView = 60f;
-		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
 	}
 	public class AudioLowPassFilter : Behaviour
 	{
-		public float cutoffFrequency = 5000f;
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute

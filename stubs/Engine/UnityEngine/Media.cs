@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's audio (AudioSource, AudioClip, AudioListener): no device, what is played is recorded; written from the game's callers.
+// Stands in for UnityEngine's audio (AudioSource, AudioClip): no device, what is played is recorded; written from the game's callers.
 using System.Globalization;
 
 namespace UnityEngine
@@ -7,20 +7,14 @@ namespace UnityEngine
 	{
 		public float length = 1f;
 		public AudioClip() { }
-		public AudioClip(string name) { this.name = name; }
 	}
 
-	public static class AudioListener
-	{
-		public static float volume = 1f;
-		public static bool pause;
-	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f;
+		public bool loop, mute;
 		bool m_Playing;
 		float m_StartedAt;
 		public bool isPlaying { get { return m_Playing && clip != null && (loop || Time.time - m_StartedAt < clip.length); } }
@@ -37,7 +31,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) Record(clip, "one-shot", volumeScale); }
 		void Record(AudioClip c, string kind, float scale)
 		{
-			float v = mute ? 0f : volume * scale * AudioListener.volume;
+			float v = mute ? 0f : volume * scale;
 			StandIn.Record("sound: " + c.name + " " + kind + " vol " + v.ToString("0.##", CultureInfo.InvariantCulture));
 		}
 	}

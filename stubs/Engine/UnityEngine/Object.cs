@@ -19,13 +19,10 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static void Destroy(Object obj) { Scene.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Scene.Destroy(obj, t); }
+		public static void Destroy(Object obj) { Scene.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object obj) { }
 		public static Object Instantiate(Object original) { return Scene.Clone(original); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Scene.Clone(original); }
 		public static Object FindObjectOfType(Type type) { Object[] a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -37,7 +34,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
 			return (Object[])a;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 	}
 
 	public class Component : Object
@@ -47,10 +43,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GO; } }
 		public Transform transform { get { return m_GO == null ? null : m_GO.transform; } }
 		public override string name { get { return m_GO == null ? base.name : m_GO.name; } set { if (m_GO == null) base.name = value; else m_GO.name = value; } }
-		public string tag { get { return m_GO.tag; } set { m_GO.tag = value; } }
 		internal bool Live { get { return m_GO != null && m_GO.activeInHierarchy && (!(this is Behaviour b) || b.enabled); } }
 		public T GetComponent<T>() { return m_GO.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GO.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return m_GO.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GO.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GO.GetComponentsInChildren<T>(includeInactive); }
@@ -76,13 +70,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartRoutine(this, routine); }
-		public void StopCoroutine(IEnumerator routine) { Scene.s_Routines.RemoveAll(r => r.m_Root == routine); }
-		public void StopCoroutine(Coroutine routine) { Scene.s_Routines.Remove(routine); }
 		public void StopAllCoroutines() { Scene.s_Routines.RemoveAll(r => r.m_Owner == this); }
-		public void Invoke(string methodName, float time) { Scene.s_Invokes.Add(new Scene.Pending { Owner = this, Method = methodName, At = Time.time + time }); }
-		public void CancelInvoke() { Scene.s_Invokes.RemoveAll(p => p.Owner == this); }
-		public void CancelInvoke(string methodName) { Scene.s_Invokes.RemoveAll(p => p.Owner == this && p.Method == methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class GameObject : Object
@@ -90,12 +78,10 @@ namespace UnityEngine
 		internal List<Component> m_Components = new List<Component>();
 		internal bool m_ActiveSelf = true, m_Asset;
 		public int layer;
-		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false) { foreach (Type t in components) AddComponent(t); }
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -167,12 +153,8 @@ namespace UnityEngine
 		}
 		public Quaternion rotation { get { return Quaternion.Euler(m_Euler); } set { m_Euler = value.m_Euler; } }
 		public Quaternion localRotation { get { return Quaternion.Euler(m_LocalEuler); } set { m_LocalEuler = value.m_Euler; } }
-		public Vector3 eulerAngles { get { return m_Euler; } set { m_Euler = value; } }
-		public Vector3 localEulerAngles { get { return m_LocalEuler; } set { m_LocalEuler = value; } }
 		public void Rotate(Vector3 eulers) { m_Euler = m_Euler + eulers; m_LocalEuler = m_LocalEuler + eulers; }
-		public void Translate(Vector3 t) { localPosition = localPosition + t; }
 		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -186,7 +168,6 @@ namespace UnityEngine
 			if (worldPositionStays) position = world;
 		}
 		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 		public Transform Find(string path)
 		{
 			Transform t = this;

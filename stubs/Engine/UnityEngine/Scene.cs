@@ -31,21 +31,19 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in Scene.s_Objects) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
-			Scene.s_Objects.Clear(); Scene.s_Routines.Clear(); Scene.s_Invokes.Clear(); Scene.s_Doomed.Clear(); Scene.s_Later.Clear();
+			Scene.s_Objects.Clear(); Scene.s_Routines.Clear(); Scene.s_Doomed.Clear();
 			Resources.s_Loaded.Clear();
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0f; Time.timeScale = 1f; Time.frameCount = 0; Scene.s_Time = 0;
+			Time.time = Time.deltaTime = 0f; Time.frameCount = 0; Scene.s_Time = 0;
 			Input.s_Queued.Clear(); Input.s_Down.Clear();
 			s_PrefsFile = null; PlayerPrefs.Load();
 			lock (Happened) Happened.Clear();
 			QuitRequested = false;
-			AudioListener.volume = 1f;
 			SetScreen(800, 480);
 		}
 
 		public static void Frame(float deltaTime)
 		{
-			Time.unscaledDeltaTime = deltaTime;
-			Time.deltaTime = deltaTime * Time.timeScale;
+			Time.deltaTime = deltaTime;
 			Scene.s_Time += Time.deltaTime;
 			Time.time = (float)Scene.s_Time;
 			Time.frameCount++;
@@ -55,9 +53,6 @@ namespace UnityEngine
 			foreach (Component c in live) Scene.StartIfNeeded(c);
 			foreach (Component c in live) if (c.Live) { Scene.StartIfNeeded(c); Scene.Send(c, "Update"); }
 
-			foreach (Scene.Pending p in Scene.s_Invokes.ToArray())
-				if (p.At <= Scene.s_Time + 1e-5 && Scene.s_Invokes.Remove(p) && !p.Owner.m_Destroyed) Scene.Send(p.Owner, p.Method);
-
 			foreach (Coroutine co in Scene.s_Routines.ToArray())
 			{
 				if (!Scene.s_Routines.Contains(co)) continue;
@@ -66,10 +61,6 @@ namespace UnityEngine
 				if (Scene.Ready(co)) Scene.Step(co);
 			}
 
-			foreach (Component c in live) if (c.Live) Scene.Send(c, "LateUpdate");
-
-			foreach (Scene.Pending p in Scene.s_Later.ToArray())
-				if (p.At <= Scene.s_Time + 1e-5 && Scene.s_Later.Remove(p)) Scene.s_Doomed.Add(p.Target);
 			Scene.DestroyPending();
 			Input.s_Down.Clear();
 		}
@@ -77,11 +68,8 @@ namespace UnityEngine
 
 	internal static class Scene
 	{
-		internal class Pending { public MonoBehaviour Owner; public string Method; public Object Target; public double At; }
 		internal static List<GameObject> s_Objects = new List<GameObject>();
 		internal static List<Coroutine> s_Routines = new List<Coroutine>();
-		internal static List<Pending> s_Invokes = new List<Pending>();
-		internal static List<Pending> s_Later = new List<Pending>();
 		internal static List<Object> s_Doomed = new List<Object>();
 		internal static double s_Time;
 		static Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
@@ -203,11 +191,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
-			if ((object)obj == null) return;
-			if (t > 0f) s_Later.Add(new Pending { Target = obj, At = s_Time + t });
-			else s_Doomed.Add(obj);
+			if ((object)obj != null) s_Doomed.Add(obj);
 		}
 
 		internal static void DestroyPending()
@@ -243,7 +229,6 @@ namespace UnityEngine
 			if (c.m_Awoken) Send(c, "OnDestroy");
 			c.m_Destroyed = true;
 			s_Routines.RemoveAll(r => r.m_Owner == c);
-			s_Invokes.RemoveAll(p => p.Owner == c);
 		}
 
 		internal static Object Clone(Object original)
@@ -283,7 +268,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name);
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.layer = src.layer;
-			go.tag = src.tag;
 			map[src] = go;
 			if (parent != null) { go.transform.m_Parent = parent; parent.m_Children.Add(go.transform); }
 			foreach (Component c in src.m_Components)
@@ -318,11 +302,11 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, unscaledDeltaTime, time, timeScale = 1f;
+		public static float deltaTime, time;
 		public static int frameCount;
 	}
 
-	public enum KeyCode { None, Escape, P, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Return, Mouse0 }
+	public enum KeyCode { None, Escape, P, LeftArrow, RightArrow, UpArrow, DownArrow }
 
 	public static class Input
 	{
