@@ -1,5 +1,3 @@
-// The in-app products at the positions the menus use: 0-4 coin packs, 5-8 gem packs, 9 the Daredevil resource pack, 10 Santa, 11 Skeleton.
-// Billing calls Complete only for a paid purchase: it grants the product, saves, then raises OnBought.
 using System;
 using UnityEngine;
 using AVInAppPurchases;

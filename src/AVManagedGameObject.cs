@@ -1,4 +1,3 @@
-// A pooled instance kept by PoolingManager: the object, the prefab it came from, and whether it is in use.
 using UnityEngine;
 
 public class AVManagedGameObject

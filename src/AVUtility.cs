@@ -1,4 +1,3 @@
-// Small helpers shared by the menus.
 using UnityEngine;
 
 public static class AVUtility

@@ -1,4 +1,3 @@
-// Sets the speed of the clips of the Animation on its object when AnimationSpeedController pauses, resumes or slows the game.
 using UnityEngine;
 
 public class AnimationSpeed : MonoBehaviour

@@ -1,4 +1,3 @@
-// Plays one-shot sounds through the AudioSource on its object.
 using UnityEngine;
 
 public class AudioManager : MonoBehaviour

@@ -1,4 +1,3 @@
-// The environment singleton NMenuManager initialises at start.
 public class BMXEnvironmentManager
 {
 	public static readonly BMXEnvironmentManager Instance = new BMXEnvironmentManager();

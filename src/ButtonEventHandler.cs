@@ -1,4 +1,3 @@
-// Raises onTouchUpInside when the tk2dUIItem on its object is clicked.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// Mystery card rewards: a weighted random card, and a token reward among the mystery-card tokens that can still receive.
 using System.Collections.Generic;
 
 public class CardRewards

@@ -1,4 +1,3 @@
-// The riders: ids as BMXCharacterBikeIds, a price per costume (negative = gems), unlocks saved signed through PlayerData. Max's first costume is free.
 public class CharacterData
 {
 	static CharacterData[] m_Characters =

@@ -1,4 +1,3 @@
-// The screen dimensions, read once at start.
 using UnityEngine;
 
 public static class DrawingSettings

@@ -1,4 +1,3 @@
-// The game's sounds: one clip per sound, played through AudioManager; music and the game-over timer on their own sources.
 using UnityEngine;
 
 public class GameAudioController : MonoBehaviour

@@ -1,4 +1,3 @@
-// Run and session state: currency and items to spend (loaded from PlayerData), the run's scores and state, options, seasonal windows.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// The game's shared enums, and the obstacle definition read on a hit.
 using UnityEngine;
 
 public enum GameState { MainMenu, Playing, Pause }

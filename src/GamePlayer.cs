@@ -1,4 +1,3 @@
-// Drives the rider during a run: score by distance, arrow keys steer, jump and slide, obstacle hits, resurrection and the run's end.
 using UnityEngine;
 using DalvaTra;
 

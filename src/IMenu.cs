@@ -1,4 +1,3 @@
-// Base of every menu: a Panel shown and hidden, with the flags NMenuManager reads when it shows the menu.
 using UnityEngine;
 
 public abstract class IMenu : MonoBehaviour

@@ -1,4 +1,3 @@
-// The menu manager's interface; NMenuManager implements it.
 using UnityEngine;
 
 public abstract class IMenuManager : MonoBehaviour

@@ -1,4 +1,3 @@
-// The current missions: one per MissionType with a goal; progress is saved and a completed mission counts toward the CompleteMission achievements.
 using UnityEngine;
 
 public class Mission

@@ -1,4 +1,3 @@
-// What the player keeps between sessions, in PlayerPrefs; currency, items and unlocks are stored signed so a hand-edited value reads back as the default.
 using System;
 using UnityEngine;
 

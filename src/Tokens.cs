@@ -1,4 +1,3 @@
-// Collectable tokens: the mystery-card ones and the Santa/Skeleton presents. Reaching MaxTokens unlocks the character and/or bike.
 public class Tokens
 {
 	public enum TokenType { BUBBLES, ERICA, COREY, BUBBLES_BIKE, ERICA_BIKE, COREY_BIKE, SANTA, SKELETON }

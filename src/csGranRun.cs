@@ -1,4 +1,3 @@
-// Starts and ends a run: resets the run state, makes the selected rider and bike, hands them to GamePlayer, and places the camera.
 using UnityEngine;
 
 public class csGranRun : MonoBehaviour

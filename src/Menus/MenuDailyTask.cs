@@ -1,4 +1,3 @@
-// The daily task screen: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuDailyTask : IMenu

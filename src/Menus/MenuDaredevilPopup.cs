@@ -1,4 +1,3 @@
-// The Daredevil resource pack popup: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuDaredevilPopup : IMenu

@@ -1,4 +1,3 @@
-// The end of a run: score and best, play again or home. HouseAdParts is the Moto X3M house ad (held by MenuMain2).
 using UnityEngine;
 
 public class MenuDeath : IMenu

@@ -1,4 +1,3 @@
-// The friends and leaderboards screen: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuFriendsAndLeaderboards : IMenu

@@ -1,4 +1,3 @@
-// Shows the new best score of the run; continue goes on to the death menu.
 using UnityEngine;
 
 public class MenuHighScore : IMenu

@@ -1,4 +1,3 @@
-// The first screen: a tap hands on to MenuMain2; back pops it and the empty stack quits.
 using UnityEngine;
 
 public class MenuMain : IMenu

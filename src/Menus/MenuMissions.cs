@@ -1,4 +1,3 @@
-// The missions screen: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuMissions : IMenu

@@ -1,4 +1,3 @@
-// The missions complete screen: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuMissionsComplete : IMenu

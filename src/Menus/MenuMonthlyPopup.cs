@@ -1,4 +1,3 @@
-// The what's-new popup: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuMonthlyPopup : IMenu

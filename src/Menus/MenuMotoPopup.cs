@@ -1,4 +1,3 @@
-// The Moto character popup: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuMotoPopup : IMenu

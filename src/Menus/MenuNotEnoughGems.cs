@@ -1,4 +1,3 @@
-// Shown over the resurrection menu (which pauses its countdown meanwhile); closes itself once the gems were got.
 using UnityEngine;
 
 public class MenuNotEnoughGems : IMenu

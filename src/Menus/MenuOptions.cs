@@ -1,4 +1,3 @@
-// The settings screen: a plain panel whose back button pops it.
 using UnityEngine;
 
 public class MenuOptions : IMenu

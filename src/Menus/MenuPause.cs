@@ -1,4 +1,3 @@
-// The pause screen: pauses the run while shown; resume counts down back into play, home ends the run.
 using UnityEngine;
 
 public class MenuPause : IMenu

@@ -1,4 +1,3 @@
-// The in-run HUD: score, coins, multiplier, pause button, notifications, glider meter and tutorials, resume countdown.
 using UnityEngine;
 using System.Collections;
 
