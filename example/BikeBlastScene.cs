@@ -24,7 +24,7 @@ public static class BikeBlastScene
 		+ "ButtonVideo>VideoButton;EquipText EquipText2>EquipObject;PriceOrEquipped PriceOrEquipped2 PriceCoin PriceGem>BuyObject;"
 		+ "EquipObject EquippedObject BuyObject>EquipButton;LikeFacebook FacebookRewardFront FacebookRewardBack>FacebookHolder;"
 		+ "LikeTwitter TwitterRewardFront TwitterRewardBack>TwitterHolder;WatchVideo VideoAdRewardFront VideoAdRewardBack>VideoAdHolder;"
-		+ "CardButton0>Cards[0].Card;CardButton1>Cards[1].Card;CardButton2>Cards[2].Card;motoAd.AdButton motoAd.AdCloseButton>motoAd.AdObject").Split(';');
+		+ "CardButton0>Cards[0].Card;CardButton1>Cards[1].Card;CardButton2>Cards[2].Card;ScoreText FacebookProfileImage>FriendsPanel").Split(';');
 	static readonly string[] Managers = { "GameAudioController", "AudioManager", "BMXCharaceBikeManager", "PoolingManager", "AnimationSpeedController",
 		"InGameFacebookFriends", "csGranRun", "GamePlayer" };
 	static readonly string[] Popups = { "MenuPause", "MenuResurrection", "MenuNotEnoughGems", "MenuWeeklyLeaderboardReward", "MenuFreeGemsInfoPanel" };
@@ -44,7 +44,7 @@ public static class BikeBlastScene
 		AnimationSpeedController.AnimationPauseList.Clear();
 		foreach (AVInAppPurchases.InAppProduct product in AVAppConstants.InAppPurchases)
 			product.OnBought = null;
-		StandInPlayer.Id = playerId;
+		StandInPlayer.Id = StandInPlayer.Name = playerId;
 		StandInPlayer.FriendIds = friendIds ?? new string[0];
 		DalvaTra.AVScoreboards.Instance.appBackendURL = scoresUrl;
 		s_Shared = new Dictionary<Type, Component>();
@@ -89,6 +89,7 @@ public static class BikeBlastScene
 					w.parent = h;
 			}
 		}
+		((InGameFacebookFriends)s_Shared[typeof(InGameFacebookFriends)]).FriendsPanel.parent = ((IMenu)s_Shared[typeof(MenuPlay)]).Panel.transform;
 		s_Obstacle = new GameObject("Obstacle");
 		s_Obstacle.SetActive(false);
 		s_Obstacle.AddComponent<AGObstacleDefinition>();
@@ -161,7 +162,10 @@ public static class BikeBlastScene
 		{
 			go.AddComponent<Animation>();
 			if (name == "ResurrectionWhiteBack")
+			{
 				go.AddComponent<tk2dSprite>();
+				go.SetActive(false);
+			}
 			if (name == "FacebookProfileImage")
 				go.AddComponent<MeshRenderer>();
 			return go;

@@ -68,7 +68,6 @@ public static class AVAppConstants
 
 	static void BuySanta()
 	{
-		CharacterSelect().BuySanta();
 		AddCoinsAndGems(MenuSantaPopup.CoinReward, MenuSantaPopup.GemReward);
 		GameData.HelmetQuantity += MenuSantaPopup.HelmetReward;
 		PlayerData.Helmet = GameData.HelmetQuantity;
@@ -76,6 +75,7 @@ public static class AVAppConstants
 		PlayerData.DeathRocket = GameData.DeathRocketQuantity;
 		GameData.SuperBoostQuantity += MenuSantaPopup.HelicopterReward;
 		PlayerData.SuperBoost = GameData.SuperBoostQuantity;
+		CharacterSelect().BuySanta();
 	}
 
 	static void BuySkeleton()

@@ -98,6 +98,7 @@ public class BikeData
     {
         BoyBike = new BikeData()
         {
+            IsFree = true,
             Price = 10000,
             Name = "Old Red",
             PosOnBar = 4,

@@ -1,11 +1,12 @@
 using UnityEngine;
+using System.Collections;
 using DalvaTra;
 
 public class GamePlayer : MonoBehaviour
 {
-	public float Speed = 10f;
-	public float ScoreMultiplier = 1f;
-	public float JumpTime = 0.8f;
+	private float m_Speed = 10f;
+	private float m_ScoreMultiplier = 1f;
+	private float m_JumpTime = 1.5f;
 
 	private PlayerAnimation m_PlayerAnimation;
 	private bool m_Dead;
@@ -32,8 +33,8 @@ public class GamePlayer : MonoBehaviour
 		if (m_PlayerAnimation == null || m_Dead || GameData.GameState != GameState.Playing)
 			return;
 
-		m_Distance += Speed * Time.deltaTime;
-		GameData.ScoreThisRun = (int)(m_Distance * ScoreMultiplier);
+		m_Distance += m_Speed * Time.deltaTime;
+		GameData.ScoreThisRun = (int)(m_Distance * m_ScoreMultiplier);
 
 		if (Input.GetKeyDown(KeyCode.LeftArrow))
 			ChangeLane(-1);
@@ -41,7 +42,7 @@ public class GamePlayer : MonoBehaviour
 			ChangeLane(1);
 		if (Input.GetKeyDown(KeyCode.UpArrow) && m_AirTime <= 0f)
 		{
-			m_AirTime = JumpTime;
+			m_AirTime = m_JumpTime;
 			m_PlayerAnimation.Jump(false);
 		}
 		if (Input.GetKeyDown(KeyCode.DownArrow))
@@ -56,7 +57,7 @@ public class GamePlayer : MonoBehaviour
 			if (m_AirTime <= 0f)
 				m_PlayerAnimation.JumpLand();
 		}
-		if (m_AirTime < JumpTime * 0.5f && m_PlayerAnimation.m_playerAnimationState == PlayerAnimation.AnimationState.JUMPING)
+		if (m_AirTime < m_JumpTime * 0.5f && m_PlayerAnimation.m_playerAnimationState == PlayerAnimation.AnimationState.JUMPING)
 			m_PlayerAnimation.JumpDrop(0f, false, m_AirTime);
 		m_PlayerAnimation.CheckRightAnimationPlaying(m_AirTime <= 0f, PlayerState.Running);
 	}
@@ -97,6 +98,14 @@ public class GamePlayer : MonoBehaviour
 		NMenuManager.Manager.OnResurrectionUsed();
 		NMenuManager.Manager.OnHideStartingConsumables();
 		m_PlayerAnimation.CheckSlide();
+		NMenuManager.Manager.OpenResurrectionWhiteBack();
+		StartCoroutine(CloseResurrectionWhiteBack());
+	}
+
+	IEnumerator CloseResurrectionWhiteBack()
+	{
+		yield return new WaitForSeconds(0.3f);
+		NMenuManager.Manager.CloseResurrectionWhiteBack();
 	}
 
 	// MenuResurrection has popped itself, so MenuPlay is on top; the next menu replaces it.

@@ -52,6 +52,7 @@ public class NMenuManager : IMenuManager
     [HideInInspector]
     public MenuMissionsComplete m_MissionComplete;
     MenuHighScore               m_MenuHighScore;
+    MenuFreeGemsInfoPanel       m_MenuFreeGemsInfoPanel;
 	
     public GameObject ShadowBackgroundObject;
     public GameObject ResurrectionWhiteBack;
@@ -95,6 +96,7 @@ public class NMenuManager : IMenuManager
         m_MenuMysteryCard = FindObjectOfType(typeof(MenuMysteryCard)) as MenuMysteryCard;
         m_MenuMysteryCardPopup = FindObjectOfType(typeof(MenuMysteryCardPopup)) as MenuMysteryCardPopup;
         m_MenuCardCharacterUnlock = FindObjectOfType(typeof(MenuCardCharacterUnlock)) as MenuCardCharacterUnlock;
+        m_MenuFreeGemsInfoPanel = FindObjectOfType(typeof(MenuFreeGemsInfoPanel)) as MenuFreeGemsInfoPanel;
 
         foreach (UIPanel panel in FindObjectsOfType(typeof(UIPanel)) as UIPanel[])
             NGUITools.SetActive(panel.gameObject, false);
@@ -264,6 +266,11 @@ public class NMenuManager : IMenuManager
         m_MenuNotEnoughGems.Hide();
     }
      
+    public void DisplayFreeGemsInfoPanel()
+    {
+        PushMenuNoHide(m_MenuFreeGemsInfoPanel);
+    }
+
     public override void DisplaySettingsMenu()
     {
         PushMenu(m_MenuSettings);

@@ -20,7 +20,7 @@ public class csGranRun : MonoBehaviour
 		DestroyCharacter();
 		m_Rider = MakePart(BMXCharaceBikeManager.Instance.GetCharacter(PlayerData.CharacterSelected, PlayerData.CharacterCostumeSelected));
 		m_Bike = MakePart(BMXCharaceBikeManager.Instance.GetBike(PlayerData.BikeSelected, GameData.CurrentBikeCostume));
-		m_Glider = MakePart(null);
+		m_Glider = MakePart(BMXCharaceBikeManager.Instance.GetGlider(PlayerData.GliderSelected, GameData.CurrentGliderCostume));
 		m_Rocket = MakePart(null);
 		m_Glider.SetActive(false);
 		m_Rocket.SetActive(false);

@@ -1283,6 +1283,7 @@ namespace DalvaTra
 						{
 
 							highScoreWeekly = 0;
+							GameData.BestScoreWeekly = 0;
 							currentWeek = checkWeek;
 							PlayerPrefs.SetInt(CURRENT_WEEK, currentWeek);
 							ShowWeekComplete = true;

@@ -5,7 +5,7 @@ public class MenuDeath : IMenu
 	[System.Serializable]
 	public class HouseAdParts
 	{
-		const string MotoPackage = "com.aceviral.motox3m";
+		const string MotoPackage = "air.com.torriro.motox3m";
 
 		public tk2dUIItem AdButton, AdCloseButton;
 

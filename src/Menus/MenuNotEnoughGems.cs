@@ -14,11 +14,18 @@ public class MenuNotEnoughGems : IMenu
 
 	void Update()
 	{
-		if (GotEnoughGems)
+		if (GotEnoughGems || IsPanelShowing() && GameData.GameState != GameState.Playing)
 		{
 			GotEnoughGems = false;
 			OnBackButtonPressed();
 		}
+	}
+
+	public override void Show()
+	{
+		base.Show();
+		if (PlayerPrefs.GetInt("AwardedSaveMe", 0) == 0)
+			NMenuManager.Manager.DisplayFreeGemsInfoPanel();
 	}
 
 	void GetGemsButtonOnClick()

@@ -173,8 +173,12 @@ public class PartsTests
 		BikeBlastScene.Step(0.05f);
 		Assert.Equal(PlayerAnimation.AnimationState.JUMPING, anim.m_playerAnimationState);
 		Assert.Contains(new[] { "Jump", "Sumersault", "JumpSpin" }, rider.IsPlaying);
-		BikeBlastScene.Step(1.2f); // lands and rides on
+		BikeBlastScene.Step(1.1f); // the trick ends in the air: the drop plays
+		Assert.True(rider.IsPlaying("JumpDrop"));
+		BikeBlastScene.Step(0.4f); // lands
 		Assert.Equal(PlayerAnimation.AnimationState.RUNNING, anim.m_playerAnimationState);
+		Assert.True(rider.IsPlaying("JumpLand"));
+		BikeBlastScene.Step(1f); // rides on
 		Assert.True(rider.IsPlaying("Ride"));
 		StandIn.PressKey(KeyCode.DownArrow);
 		BikeBlastScene.Step(0.05f);

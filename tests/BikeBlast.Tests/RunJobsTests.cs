@@ -90,7 +90,7 @@ public class RunJobsTests
 	[Fact]
 	public void TooFewGems_ShowsNotEnoughGemsAndPausesTheCountdownUntilGemsAreBought()
 	{
-		MainMenu(() => PlayerData.Revived = true);
+		MainMenu(() => { PlayerData.Revived = true; PlayerPrefs.SetInt("AwardedSaveMe", 1); });
 		Play();
 		Crash();
 		S.Tap("ButtonSaveMe");
@@ -103,6 +103,30 @@ public class RunJobsTests
 		Assert.False(notEnough.IsPanelShowing());
 		Assert.Equal("MenuPlay", Top);
 		Assert.Equal(24, PlayerData.Gems);
+	}
+
+	[Fact]
+	public void FreeGemsInfoPanel_OpensOnceFromNotEnoughGemsAndItsGemsCompleteTheSave()
+	{
+		MainMenu(() => PlayerData.Revived = true);
+		Play();
+		Crash();
+		S.Tap("ButtonSaveMe");
+		Assert.Equal("MenuFreeGemsInfoPanel", Top);
+		S.Step(0.8f);
+		S.Tap("ButtonGetFreeGems");
+		S.Step(0.3f);
+		Assert.Equal("MenuPlay", Top);
+		Assert.False(NMenuManager.Manager.m_MenuNotEnoughGems.IsPanelShowing());
+		Assert.Equal(4, PlayerData.Gems);
+		PlayerData.Gems = GameData.GemsToSpend = 0;
+		Crash();
+		S.Tap("ButtonSaveMe");
+		Assert.Equal("MenuResurrection", Top);
+		Assert.True(NMenuManager.Manager.m_MenuNotEnoughGems.IsPanelShowing());
+		Key(KeyCode.Escape, 0.4f); // ends the run: the panel goes with it
+		Assert.Equal("MenuFacebookPopup", Top);
+		Assert.False(NMenuManager.Manager.m_MenuNotEnoughGems.IsPanelShowing());
 	}
 
 	[Fact]
