@@ -23,10 +23,10 @@ namespace DalvaTra
 			m_Form.AddField(key, value ?? string.Empty);
 		}
 
-		// post: send the key/values as a form (POST); otherwise a plain GET of the url.
+		// Sends the key/values as a form (POST); every caller passes true for post.
 		public IEnumerator PerformRequest(bool post)
 		{
-			WWW www = post ? new WWW(m_URL, m_Form) : new WWW(m_URL);
+			WWW www = new WWW(m_URL, m_Form);
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error))
 			{

@@ -4,7 +4,6 @@ using UnityEngine;
 
 namespace AVAds
 {
-	class AVAdsNamespace { }
 }
 
 public class AVUnityAdsManager
@@ -25,9 +24,8 @@ public class AVUnityAdsManager
 public class AVAdMobManager
 {
 	public static AVAdMobManager Instance = new AVAdMobManager();
-	public bool BannerShowing;
 
-	public void ShowBanner() { BannerShowing = true; StandIn.Record("AVAdMobManager: banner shown"); }
-	public void HideBanner() { BannerShowing = false; StandIn.Record("AVAdMobManager: banner hidden"); }
+	public void ShowBanner() { StandIn.Record("AVAdMobManager: banner shown"); }
+	public void HideBanner() { StandIn.Record("AVAdMobManager: banner hidden"); }
 	public void ShowAbMobIntersitial2() { StandIn.Record("AVAdMobManager: interstitial shown"); }
 }

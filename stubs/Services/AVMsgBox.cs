@@ -9,7 +9,6 @@ public static class AVMsgBox
 {
 	public static string Title;
 	public static string Message;
-	public static AVMsgBoxType Type;
 	static bool m_Showing;
 	static Action<AVMsgBoxResponse> m_Callback;
 
@@ -27,7 +26,6 @@ public static class AVMsgBox
 		m_Showing = true;
 		Title = title;
 		Message = message;
-		Type = type;
 		m_Callback = callback;
 		StandIn.Record("AVMsgBox: " + title + " - " + message.Replace("\n", " ") + " [" + type + "]");
 	}

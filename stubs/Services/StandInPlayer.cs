@@ -13,7 +13,6 @@ public static class StandInPlayer
 	{
 		AVFacebook.Instance = new AVFacebook();
 		AVUnityAdsManager.Instance = new AVUnityAdsManager();
-		AVAdMobManager.Instance = new AVAdMobManager();
 		AVMsgBox.Close();
 		AVGooglePlayInterface.Steps.Clear();
 		AVGooglePlayInterface.Unlocked.Clear();

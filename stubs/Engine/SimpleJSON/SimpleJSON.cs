@@ -18,7 +18,6 @@ namespace SimpleJSON
 	{
 		Dictionary<string, JSONNode> m_Fields;
 		string m_Value = "";
-		string m_Text = "";
 
 		public string Value { get { return m_Value; } }
 
@@ -38,11 +37,6 @@ namespace SimpleJSON
 		public static implicit operator string(JSONNode node)
 		{
 			return node == null ? null : node.m_Value;
-		}
-
-		public override string ToString()
-		{
-			return m_Text;
 		}
 
 		internal static JSONNode From(JsonElement e)
@@ -69,7 +63,6 @@ namespace SimpleJSON
 				else if (e.ValueKind != JsonValueKind.Null)
 					node.m_Value = e.GetRawText();
 			}
-			node.m_Text = e.ValueKind == JsonValueKind.String ? node.m_Value : e.GetRawText();
 			return node;
 		}
 	}

@@ -43,7 +43,6 @@ namespace UnityEngine
 			return this[name];
 		}
 		public void Rewind(string name) { this[name].time = 0f; }
-		public void Rewind() { foreach (AnimationState s in m_States.Values) s.time = 0f; }
 		public void Stop() { m_Queue.Clear(); foreach (AnimationState s in m_States.Values) s.m_Playing = false; }
 		public bool IsPlaying(string name) { AnimationState s; return m_States.TryGetValue(name, out s) && s.m_Playing; }
 		public bool isPlaying { get { foreach (AnimationState s in m_States.Values) if (s.m_Playing) return true; return false; } }
@@ -69,17 +68,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture : Object
+	public enum TextureFormat { RGBA32 }
+	public class Texture2D : Object
 	{
-		public int width, height;
-	}
-	public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
-	public class Texture2D : Texture
-	{
-		internal byte[] m_Bytes;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		public bool LoadImage(byte[] data) { m_Bytes = data; return data != null && data.Length > 0; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
 	}
 	public sealed class Shader : Object
 	{
@@ -87,18 +79,14 @@ namespace UnityEngine
 	}
 	public class Material : Object
 	{
-		public Shader shader;
-		Dictionary<string, object> m_Values = new Dictionary<string, object>();
-		public Material(Shader shader) { this.shader = shader; }
-		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
-		public void SetFloat(string name, float value) { m_Values[name] = value; }
+		public Material(Shader shader) { }
+		public void SetTexture(string name, Texture2D value) { }
+		public void SetFloat(string name, float value) { }
 	}
-	public class Renderer : Component
+	public class MeshRenderer : Component
 	{
 		public Material material;
-		public bool enabled = true;
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class ParticleSystem : Component
 	{

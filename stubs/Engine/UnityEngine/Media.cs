@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute;
+		public bool loop;
 		bool m_Playing;
 		float m_StartedAt;
 		public bool isPlaying { get { return m_Playing && clip != null && (loop || Time.time - m_StartedAt < clip.length); } }
@@ -23,16 +23,14 @@ namespace UnityEngine
 			if (clip == null) return;
 			m_Playing = true;
 			m_StartedAt = Time.time;
-			Record(clip, loop ? "loop" : "one-shot", 1f);
+			Record(clip, loop ? "loop" : "one-shot");
 		}
 		public void Stop() { m_Playing = false; }
 		public void Pause() { m_Playing = false; }
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) Record(clip, "one-shot", volumeScale); }
-		void Record(AudioClip c, string kind, float scale)
+		public void PlayOneShot(AudioClip clip) { if (clip != null) Record(clip, "one-shot"); }
+		void Record(AudioClip c, string kind)
 		{
-			float v = mute ? 0f : volume * scale;
-			StandIn.Record("sound: " + c.name + " " + kind + " vol " + v.ToString("0.##", CultureInfo.InvariantCulture));
+			StandIn.Record("sound: " + c.name + " " + kind + " vol " + volume.ToString("0.##", CultureInfo.InvariantCulture));
 		}
 	}
 }

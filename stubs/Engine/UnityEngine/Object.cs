@@ -45,8 +45,6 @@ namespace UnityEngine
 		public override string name { get { return m_GO == null ? base.name : m_GO.name; } set { if (m_GO == null) base.name = value; else m_GO.name = value; } }
 		internal bool Live { get { return m_GO != null && m_GO.activeInHierarchy && (!(this is Behaviour b) || b.enabled); } }
 		public T GetComponent<T>() { return m_GO.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return m_GO.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return m_GO.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GO.GetComponentsInChildren<T>(includeInactive); }
 		internal virtual void Cloned() { }
 	}
@@ -122,7 +120,6 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() { foreach (Component c in m_Components) if (c is T t) return t; return default(T); }
 		public Component GetComponent(Type type) { foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c; return null; }
-		public T GetComponentInChildren<T>() { T[] a = GetComponentsInChildren<T>(false); return a.Length > 0 ? a[0] : default(T); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -131,11 +128,6 @@ namespace UnityEngine
 				if (includeInactive || go.activeInHierarchy)
 					foreach (Component c in go.m_Components) if (c is T t) found.Add(t);
 			return found.ToArray();
-		}
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Scene.s_Objects) if (go.name == name && go.activeInHierarchy) return go;
-			return null;
 		}
 	}
 
@@ -154,31 +146,22 @@ namespace UnityEngine
 		public Quaternion rotation { get { return Quaternion.Euler(m_Euler); } set { m_Euler = value.m_Euler; } }
 		public Quaternion localRotation { get { return Quaternion.Euler(m_LocalEuler); } set { m_LocalEuler = value.m_Euler; } }
 		public void Rotate(Vector3 eulers) { m_Euler = m_Euler + eulers; m_LocalEuler = m_LocalEuler + eulers; }
-		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays)
+		public Transform parent
 		{
-			Vector3 world = position;
-			Scene.ChangeActivity(m_GO, () =>
+			get { return m_Parent; }
+			set
 			{
-				if (m_Parent != null) m_Parent.m_Children.Remove(this);
-				m_Parent = p;
-				if (p != null) p.m_Children.Add(this);
-			});
-			if (worldPositionStays) position = world;
+				Vector3 world = position;
+				Scene.ChangeActivity(m_GO, () =>
+				{
+					if (m_Parent != null) m_Parent.m_Children.Remove(this);
+					m_Parent = value;
+					if (value != null) value.m_Children.Add(this);
+				});
+				position = world;
+			}
 		}
 		public int childCount { get { return m_Children.Count; } }
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.m_Children) if (c.name == part) { next = c; break; }
-				if ((t = next) == null) return null;
-			}
-			return t;
-		}
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
 	}
 }

@@ -33,8 +33,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { DeleteKey(key); s_Store.Ints[key] = value; }
 		public static void SetFloat(string key, float value) { DeleteKey(key); s_Store.Floats[key] = value; }
 		public static void SetString(string key, string value) { DeleteKey(key); s_Store.Strings[key] = value; }
-		public static bool HasKey(string key) { return s_Store.Ints.ContainsKey(key) || s_Store.Floats.ContainsKey(key) || s_Store.Strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { s_Store.Ints.Remove(key); s_Store.Floats.Remove(key); s_Store.Strings.Remove(key); }
-		public static void DeleteAll() { s_Store = new Store(); }
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public static void Record(string line) { lock (Happened) Happened.Add(line); }
 		public static List<string> TakeHappened() { lock (Happened) { List<string> l = new List<string>(Happened); Happened.Clear(); return l; } }
-		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 		public static IEnumerable<GameObject> AllObjects() { return new List<GameObject>(Scene.s_Objects); }
 		public static void PressKey(KeyCode key) { Input.s_Queued.Add(key); }
 		public static void SendFocus(bool focus)
@@ -38,7 +37,7 @@ namespace UnityEngine
 			s_PrefsFile = null; PlayerPrefs.Load();
 			lock (Happened) Happened.Clear();
 			QuitRequested = false;
-			SetScreen(800, 480);
+			Screen.width = 800; Screen.height = 480;
 		}
 
 		public static void Frame(float deltaTime)
@@ -151,7 +150,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_Owner = owner, m_Root = routine };
+			Coroutine co = new Coroutine { m_Owner = owner };
 			co.m_Stack.Push(routine);
 			s_Routines.Add(co);
 			Step(co);
@@ -282,23 +281,21 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Root;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal int m_WaitFrame;
 		internal double m_Until;
 		internal bool m_Done;
 	}
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
 	public static class Time
 	{

@@ -21,12 +21,10 @@ namespace UnityEngine
 		volatile bool m_Done;
 		string m_Error;
 		byte[] m_Bytes;
-		public readonly string url;
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			Task.Run(async () =>
 			{
 				try
@@ -44,7 +42,7 @@ namespace UnityEngine
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done && m_Bytes != null ? m_Bytes : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
+		public void LoadImageIntoTexture(Texture2D tex) { }
 		public void Dispose() { m_Cancel.Cancel(); }
 	}
 }

@@ -6,13 +6,13 @@ public class tk2dTextMesh : MonoBehaviour
 {
 	public string text = "";
 	public Vector3 scale = Vector3.one;
-	public Color color = new Color(1f, 1f, 1f, 1f);
+	public Color color = new Color { a = 1f };
 }
 
 public class tk2dBaseSprite : MonoBehaviour
 {
 	public Vector3 scale = Vector3.one;
-	public Color color = new Color(1f, 1f, 1f, 1f);
+	public Color color = new Color { a = 1f };
 }
 
 public class tk2dSprite : tk2dBaseSprite

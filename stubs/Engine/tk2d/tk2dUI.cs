@@ -25,11 +25,8 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
 
 	tk2dUIItem m_Hooked;
 
-	public bool IsOn { get; private set; }
-
 	public void SetOn(bool on)
 	{
-		IsOn = on;
 	}
 
 	void OnEnable()
@@ -62,7 +59,6 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
 
 	void Toggle()
 	{
-		IsOn = !IsOn;
 		if (OnToggle != null)
 			OnToggle(this);
 	}
