@@ -124,6 +124,39 @@ public class ScoreboardTests
 	}
 
 	[Fact]
+	public void FriendsScreen_ListsBothBoardsWithMedalsAndOwnRowOrSaysTheyHaveNotLoaded()
+	{
+		RunJobsTests.MainMenu();
+		S.Tap("Friends");
+		S.Step(0.5f);
+		MenuFriendsAndLeaderboards screen = (MenuFriendsAndLeaderboards)S.TopMenu;
+		Assert.Equal("Scores not loaded", screen.NotLoadedText.text);
+		Assert.Equal("", screen.WeeklyBoard.text + screen.AllTimeBoard.text);
+		User b = new User { Id = "b", P = "b", N = "Bee", Best = 5000 }, c = new User { Id = "c", P = "c", N = "Cee", Best = 800 };
+		b.Weeks[10] = 16000;
+		c.Weeks[10] = 800;
+		Server server = Serve(5186, b, c);
+		try
+		{
+			RunJobsTests.MainMenu(() => GameData.BestScore = GameData.BestScoreWeekly = 2000, server.Url, new[] { "b", "c" });
+			AVScoreboards board = AVScoreboards.Instance;
+			RunJobsTests.Until(() => PlayerPrefs.GetInt("HighScoreAllTimeScoreboard") == 2000 && PlayerPrefs.GetInt("HighScoreWeeklyScoreboard") == 2000);
+			board.LoadScores();  // boards asked for before the posts may answer last
+			RunJobsTests.Until(() => board.userOverallScores.Count == 3 && board.userWeeklyScores.Count == 3);
+			S.Tap("Friends");
+			S.Step(0.5f);
+			screen = (MenuFriendsAndLeaderboards)S.TopMenu;
+			Assert.Equal("", screen.NotLoadedText.text);
+			Assert.Equal($"1. Bee {16000:N0} Gold\n2. Player One {2000:N0} Bronze (you)\n3. Cee 800 None", screen.WeeklyBoard.text);
+			Assert.Equal($"1. Bee {5000:N0}\n2. Player One {2000:N0} (you)\n3. Cee 800", screen.AllTimeBoard.text);
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	[Fact]
 	public void ExistingAccount_IsLoadedNotCreatedAgain()
 	{
 		Server server = Serve(5184, new User { Id = "u7", P = "p1", N = "Old Name" });
