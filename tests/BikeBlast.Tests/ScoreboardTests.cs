@@ -41,6 +41,7 @@ public class ScoreboardTests
 			AVScoreboards.ShowWeekComplete = false;
 			PlayerData.ShownMonthlyPopup = 1;
 			RunJobsTests.Until(() => AVScoreboards.ShowWeekComplete);
+			Assert.Equal(0, GameData.BestScoreWeekly);
 			S.Tap("TapButton");
 			S.Step(7f);
 			Assert.Equal("MenuWeeklyLeaderboardReward", RunJobsTests.Top);
@@ -115,6 +116,7 @@ public class ScoreboardTests
 			Assert.Equal(0f, Mission.CurrentMissions[0].Progress);
 			S.Step(2f);
 			Assert.False(friends.FriendsPanel.gameObject.activeSelf);
+			Assert.False(friends.ScoreText.gameObject.activeInHierarchy);
 			Assert.Equal(1f, Mission.CurrentMissions[0].Progress);
 		}
 		finally
@@ -147,8 +149,8 @@ public class ScoreboardTests
 			S.Step(0.5f);
 			screen = (MenuFriendsAndLeaderboards)S.TopMenu;
 			Assert.Equal("", screen.NotLoadedText.text);
-			Assert.Equal($"1. Bee {16000:N0} Gold\n2. Player One {2000:N0} Bronze (you)\n3. Cee 800 None", screen.WeeklyBoard.text);
-			Assert.Equal($"1. Bee {5000:N0}\n2. Player One {2000:N0} (you)\n3. Cee 800", screen.AllTimeBoard.text);
+			Assert.Equal($"1. Bee {16000:N0} Gold\n2. p1 {2000:N0} Bronze (you)\n3. Cee 800 None", screen.WeeklyBoard.text);
+			Assert.Equal($"1. Bee {5000:N0}\n2. p1 {2000:N0} (you)\n3. Cee 800", screen.AllTimeBoard.text);
 		}
 		finally
 		{
