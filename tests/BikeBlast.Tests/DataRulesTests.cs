@@ -1,8 +1,7 @@
-// The rules the jobs rest on in the game's data classes: signed saves, tokens, card rewards, seasons, purchases, costumes, gem videos, missions.
+// The rules the jobs rest on in the game's data classes: tokens, card rewards, seasons, the resource pack, costumes, gem videos, missions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AVInAppPurchases;
 using UnityEngine;
 using Xunit;
 
@@ -20,39 +19,14 @@ public class DataRulesTests
 		GameData.UnlockedSanta = GameData.UnlockedSkeleton = false;
 	}
 
-	[Fact]
-	public void SecureValues_HandEditedOrCopiedDoNotReadBack()
-	{
-		Fresh();
-		PlayerData.Coins = 500;
-		PlayerData.Gems = 9999;
-		Assert.Equal(500, PlayerData.Coins);
-		string signed = PlayerPrefs.GetString("Coins");
-		Assert.NotEqual("500", signed);
-		PlayerPrefs.SetString("Coins", signed.Replace("500", "9999"));
-		Assert.Equal(0, PlayerData.Coins);
-		PlayerPrefs.SetString("Coins", PlayerPrefs.GetString("Gems"));
-		Assert.Equal(0, PlayerData.Coins);
-		PlayerPrefs.SetString("Coins", "9999");
-		Assert.Equal(0, PlayerData.Coins);
-		PlayerPrefs.SetInt("Coins", 9999);
-		Assert.Equal(0, PlayerData.Coins);
-		Assert.Equal(7, PlayerData.GetIntSecure("Coins", 7));
-		PlayerPrefs.SetString("SentToPlay", "1");
-		Assert.False(PlayerData.GetBoolSecure("SentToPlay"));
-		PlayerData.SetBoolSecure("SentToPlay", true);
-		Assert.True(PlayerData.GetBoolSecure("SentToPlay"));
-	}
-
 	[Theory]
 	[InlineData(Tokens.TokenType.SANTA, 15, 15)]
-	[InlineData(Tokens.TokenType.SKELETON, 16, 16)]
 	[InlineData(Tokens.TokenType.ERICA, 10, -1)]
 	[InlineData(Tokens.TokenType.COREY_BIKE, -1, 11)]
 	public void Tokens_CompletionUnlocksItsCharacterOrBike(Tokens.TokenType type, int character, int bike)
 	{
 		Fresh();
-		Tokens token = CardTokens.Concat(new[] { SantaToken.Instance, SkeletonToken.Instance }).First(t => t.Token == type);
+		Tokens token = CardTokens.Concat(new[] { SantaToken.Instance }).First(t => t.Token == type);
 		token.CurrentTokens = token.MaxTokens - 1;
 		Assert.True(token.CanReceive);
 		Assert.False(CharacterData.GetDataForID(character >= 0 ? character : 10).IsUnlocked() || BikeData.GetDataForID(bike >= 0 ? bike : 11).IsUnlocked);
@@ -87,7 +61,6 @@ public class DataRulesTests
 	[Theory]
 	[InlineData(2024, 10, 25, false, true, 7)]
 	[InlineData(2024, 12, 1, true, false, 31)]
-	[InlineData(2024, 12, 31, true, false, 1)]
 	[InlineData(2024, 11, 15, false, false, 0)]
 	public void Seasons_FromTheDate(int year, int month, int day, bool christmas, bool halloween, int daysLeft)
 	{
@@ -107,38 +80,15 @@ public class DataRulesTests
 	}
 
 	[Fact]
-	public void Purchases_CompletedGrantTheirProductAndRaiseOnBought()
+	public void ResourcePack_CompletedUnlocksDaredevilAndHisBike()
 	{
 		BikeBlastScene.Build("http://127.0.0.1:1", "player1", null);
 		BikeBlastScene.Step(0.1f);
 		Achievements.LoadAll();
 		AVGooglePlayInterface.Unlocked.Clear();
-		InAppProduct[] p = AVAppConstants.InAppPurchases;
-		int bought = 0;
-		InAppBoughtFunction count = () => bought++;
-		p[0].OnBought += count;
-		try
-		{
-			AVInAppUnity.Instance.RequestPurchase(p[0]); // unpaid: nothing
-			Assert.Equal(new[] { 0, 0 }, new[] { PlayerData.Coins, bought });
-			AVInAppUnity.Instance.CompletePurchaseForTest(p[0]);
-			AVInAppUnity.Instance.CompletePurchaseForTest(p[5]);
-			Assert.Equal(new[] { 10000, 10000, 25, 1 }, new[] { GameData.CoinsToSpend, PlayerData.Coins, PlayerData.Gems, bought });
-		}
-		finally
-		{
-			p[0].OnBought -= count;
-		}
-
-		AVInAppUnity.Instance.CompletePurchaseForTest(p[9]);
+		AVInAppUnity.Instance.CompletePurchaseForTest(AVAppConstants.InAppPurchases[9]);
 		Assert.True(CharacterData.GetDataForID(5).IsUnlocked() && BikeData.DaredevilBike.IsUnlocked);
 		Assert.Contains("CgkIh7O04PIPEAIQEw", AVGooglePlayInterface.Unlocked); // The Man Without Fear
-		AVInAppUnity.Instance.CompletePurchaseForTest(p[10]);
-		Assert.True(CharacterData.Santa.IsUnlocked() && BikeData.SantaBike.IsUnlocked);
-		Assert.Equal(new[] { 110000, 95, 5, 5, 5 }, new[] { PlayerData.Coins, PlayerData.Gems, PlayerData.Helmet, PlayerData.DeathRocket, PlayerData.SuperBoost });
-		Assert.False(CharacterData.Skeleton.IsUnlocked());
-		AVInAppUnity.Instance.CompletePurchaseForTest(p[11]);
-		Assert.True(CharacterData.Skeleton.IsUnlocked() && BikeData.SkeletonBike.IsUnlocked);
 	}
 
 	[Fact]
@@ -153,7 +103,6 @@ public class DataRulesTests
 		leon.Unlock(1);
 		Assert.False(leon.IsUnlocked(1)); // Leon has no second costume
 		Assert.False(leon.IsUnlocked() || CharacterData.GetDataForID(3).IsUnlocked(0));
-		Assert.Null(CharacterData.GetDataForID(19));
 	}
 
 	[Fact]

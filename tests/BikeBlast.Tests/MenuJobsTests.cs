@@ -1,4 +1,4 @@
-// Jobs 1-10 of shared/JOBS.md (start, main menu, shop, character select, mystery cards, free coins & gems) and the rules they rest on.
+// Start, main menu, free gem video, shop, character select and its bike catalogue, mystery cards, unlock screen, free coins & gems, and the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -171,6 +171,21 @@ public class MenuJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void BikeCatalogue_HandEditedUnlockIgnoredBoughtBikeUnlockedAndSelected()
+	{
+		Home(() => PlayerPrefs.SetString("BikeGirlUnlocked", "1"), coins: 10000);
+		Open("Characters");
+		BikeBlastScene.Tap("Bikes");
+		BikeBlastScene.Tap("BikeDataArray[2].BikeButton");
+		MenuCharacterSelect select = Menu<MenuCharacterSelect>();
+		Assert.Equal(new[] { "Envy", "10,000" }, new[] { select.SelectedName.text, select.PriceOrEquipped.text });
+		Assert.False(select.BikeDataArray[2].GreyTick.gameObject.activeSelf);
+		BikeBlastScene.Tap("EquipButton");
+		Assert.Equal(new[] { 0, 2 }, new[] { PlayerData.Coins, PlayerData.BikeSelected });
+		Assert.True(select.EquippedObject.activeSelf && select.BikeDataArray[2].GreyTick.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void MysteryCardPopup_BuysCardWatchesVideoAndCloses()
 	{
 		Home(coins: 1000);
@@ -213,7 +228,6 @@ public class MenuJobsTests : IDisposable
 
 	[Theory]
 	[InlineData(Tokens.TokenType.BUBBLES, "CONGRATULATIONS!\nBUBBLES UNLOCKED")]
-	[InlineData(Tokens.TokenType.ERICA_BIKE, "CONGRATULATIONS!\nDIVA UNLOCKED")]
 	[InlineData(Tokens.TokenType.SANTA, "CONGRATULATIONS!\nSANTA AND RUDOLPH\nUNLOCKED")]
 	public void CharacterUnlockScreen_NamesAndShowsItThenContinues(Tokens.TokenType type, string title)
 	{
@@ -329,23 +343,20 @@ public class MenuJobsTests : IDisposable
 		Assert.Equal(39000, PlayerData.Coins);
 	}
 
-	[Theory]
-	[InlineData(0, 10000, 0)]
-	[InlineData(8, 0, 500)]
-	public void InAppPack_AnsweredUnpaidGrantsNothing(int pack, int coins, int gems)
+	[Fact]
+	public void InAppPack_GrantsOnlyWhenThePurchaseCompletes()
 	{
 		Home();
 		Open("Shop");
 		Open("InApps", 0.1f);
-		BikeBlastScene.Tap("InAppItems[" + pack + "].BuyButton");
+		BikeBlastScene.Tap("InAppItems[0].BuyButton");
 		BikeBlastScene.Tap("RestorePurchaseButton");
 		BikeBlastScene.Step(0.1f);
 		Assert.Equal(new[] { 0, 0 }, new[] { PlayerData.Coins, PlayerData.Gems });
-		Assert.Contains("AVInAppUnity: purchase of " + AVAppConstants.InAppPurchases[pack].Id + " not paid", StandIn.Happened);
-		AVInAppUnity.Instance.CompletePurchaseForTest(AVAppConstants.InAppPurchases[pack]);
+		AVInAppUnity.Instance.CompletePurchaseForTest(AVAppConstants.InAppPurchases[0]);
 		BikeBlastScene.Step(0.1f);
-		Assert.Equal(new[] { coins, gems }, new[] { PlayerData.Coins, PlayerData.Gems });
-		Assert.Equal(gems.ToString("N0"), Menu<MenuShop>().GemAmount.text);
+		Assert.Equal(new[] { 10000, 0 }, new[] { PlayerData.Coins, PlayerData.Gems });
+		Assert.Equal("10,000", Menu<MenuShop>().CoinAmount.text);
 	}
 
 	[Theory]

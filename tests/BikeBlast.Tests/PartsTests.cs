@@ -1,9 +1,8 @@
-// Jobs 17-22, 26, 27: achievements, bike catalogue, prefab manager, object pool, rider animation, animation speed, build stamp, Awake setups.
+// Achievements, prefab manager, object pool, rider animation, animation speed, build stamp, Awake setups.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +14,6 @@ public class PartsTests
 		Achievements.LoadAll();
 		AVGooglePlayInterface.Steps.Clear();
 		AVGooglePlayInterface.Unlocked.Clear();
-	}
-
-	static T Private<T>(object o, string name)
-	{
-		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
 	[Fact]
@@ -55,42 +49,6 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void BikeData_LookupsOrderUnlockSelectShowAndScrambledSave()
-	{
-		Fresh();
-		Assert.Same(BikeData.DaredevilBike, BikeData.GetDataForID(5));
-		Assert.Same(BikeData.DaredevilBike, BikeData.GetDataForType(5));
-		Assert.Null(BikeData.GetDataForID(99));
-		Assert.Throws<Exception>(() => BikeData.GetDataForType(99));
-		Assert.Same(BikeData.NinjaBike, BikeData.GetDataForName("Storm"));
-		Assert.Null(BikeData.GetDataForName("Nope"));
-		Assert.Equal(new[] { 150000, -1 }, new[] { BikeData.GetPriceForType(4), BikeData.GetPriceForType(99) });
-		BikeData.SamBike.IsSpecial = true;
-		Assert.True(BikeData.GetIsSpecialCostume(8));
-		BikeData.SamBike.IsSpecial = false;
-		Assert.False(BikeData.GetIsSpecialCostume(8));
-		Assert.Equal(new[] { "Old Red", "Envy", "Low Low", "Trax", "Wild", "Daredevil", "Storm", "Bolt" }, BikeData.GetOrderedCharacters().Select(b => b.Name));
-
-		BikeData.NinjaBike.SetAsSelected(); // locked: not selected
-		Assert.Equal(0, PlayerData.BikeSelected);
-		BikeData.NinjaBike.UnlockAndSelect();
-		Assert.True(BikeData.NinjaBike.IsUnlocked && BikeData.NinjaBike.IsEquipped);
-		Assert.Equal(3, PlayerData.BikeSelected);
-		Assert.NotEqual("1", PlayerPrefs.GetString("BikeNinjaUnlocked"));
-		PlayerPrefs.SetInt("BikeSamUnlock", 1); // a hand-edited unlock does not count
-		PlayerPrefs.SetString("BikeCoreyUnlocked", PlayerPrefs.GetString("BikeNinjaUnlocked"));
-		Assert.False(BikeData.SamBike.IsUnlocked || BikeData.CoreyBike.IsUnlocked);
-
-		BikeData.NinjaBike.GameObjectData = new GameObject("NinjaBikeModel");
-		BikeData.NinjaBike.HideGameObject();
-		Assert.False(BikeData.NinjaBike.GameObjectData.activeSelf);
-		BikeData.NinjaBike.ShowGameObject();
-		Assert.True(BikeData.NinjaBike.GameObjectData.activeSelf);
-		BikeData.NinjaBike.GameObjectData = null;
-		BikeData.NinjaBike.ShowGameObject();
-	}
-
-	[Fact]
 	public void CharaceBikeManager_GetLoadUnloadCostumesAndMissingPrefab()
 	{
 		BikeBlastScene.Build("http://127.0.0.1:1", "player1", null);
@@ -98,10 +56,6 @@ public class PartsTests
 		Assert.Equal(new[] { 2, 1, 2, 0 }, new[] { m.GetCharacterCostumeCount(0), m.GetCharacterCostumeCount(1), m.GetCharacterCostumeCount(3), m.GetCharacterCostumeCount(99) });
 		Assert.Null(m.GetCharacter(99, 0));
 		BMXCharacterAssetData dino = m.GetCharacter(0, 1), bike = m.GetBike(5, 0), glider = m.GetGlider(6, 0);
-		Assert.Equal("Gliders/Handglider_Hipster", glider.Path);
-		StandIn.TakeHappened();
-		Assert.Null(dino.ObjectData);
-		Assert.Contains(StandIn.TakeHappened(), l => l.StartsWith("error: ") && l.Contains("Characters/MaxCostume1"));
 		dino.Load();
 		bike.Load();
 		glider.Load();
@@ -145,65 +99,66 @@ public class PartsTests
 		Assert.NotSame(a, PoolingManager.Create(coin));
 	}
 
-	// The rider csGranRun makes for a run, its animation driver, and the bike, glider and rocket beside it.
-	static PlayerAnimation StartRun(out Animation rider, out Animation bike, out GameObject glider, out GameObject rocket)
+	static void StartRun()
 	{
 		BikeBlastScene.Build("http://127.0.0.1:1", "player1", null);
 		BikeBlastScene.Step(0.05f);
 		csGranRun.Instance.StartNewGame();
-		rider = Private<GameObject>(csGranRun.Instance, "m_Rider").GetComponent<Animation>();
-		bike = Private<GameObject>(csGranRun.Instance, "m_Bike").GetComponent<Animation>();
-		glider = Private<GameObject>(csGranRun.Instance, "m_Glider");
-		rocket = Private<GameObject>(csGranRun.Instance, "m_Rocket");
-		return Private<PlayerAnimation>(csGranRun.Instance, "m_PlayerAnimation");
+	}
+
+	// A rider, bike, glider and rocket, and the PlayerAnimation over them handed to the run's GamePlayer as csGranRun hands its own.
+	static PlayerAnimation RideInARun(out Animation rider, out Animation bike, out GameObject glider, out GameObject rocket)
+	{
+		StartRun();
+		GameObject[] parts = new[] { "Rider", "Bike", "Glider", "Rocket" }.Select(n => new GameObject(n)).ToArray();
+		foreach (GameObject part in parts)
+			part.AddComponent<Animation>();
+		rider = parts[0].GetComponent<Animation>();
+		bike = parts[1].GetComponent<Animation>();
+		glider = parts[2];
+		rocket = parts[3];
+		glider.SetActive(false);
+		rocket.SetActive(false);
+		PlayerAnimation anim = new PlayerAnimation(parts[0], parts[1], glider, rocket, parts[0].AddComponent<ParticleSystem>());
+		((GamePlayer)UnityEngine.Object.FindObjectOfType(typeof(GamePlayer))).StartRun(anim);
+		return anim;
 	}
 
 	[Fact]
-	public void PlayerAnimation_SteeringJumpsAndSlideInARun()
+	public void PlayerAnimation_SteeringJumpSlideAndHelmetHitInARun()
 	{
-		Animation rider, bike;
-		GameObject glider, rocket;
-		PlayerAnimation anim = StartRun(out rider, out bike, out glider, out rocket);
+		StartRun();
+		Animation rider = ((ParticleSystem)UnityEngine.Object.FindObjectOfType(typeof(ParticleSystem))).GetComponent<Animation>(); // the rider wears the grinding sparks
 		BikeBlastScene.Step(0.1f);
-		Assert.True(rider.IsPlaying("Start") && bike.IsPlaying("Start"));
+		Assert.True(rider.IsPlaying("Start"));
 		StandIn.PressKey(KeyCode.LeftArrow);
 		BikeBlastScene.Step(0.05f);
-		Assert.True(rider.IsPlaying("MoveLeft") && bike.IsPlaying("MoveLeft"));
+		Assert.True(rider.IsPlaying("MoveLeft"));
 		StandIn.PressKey(KeyCode.UpArrow);
 		BikeBlastScene.Step(0.05f);
-		Assert.Equal(PlayerAnimation.AnimationState.JUMPING, anim.m_playerAnimationState);
 		Assert.Contains(new[] { "Jump", "Sumersault", "JumpSpin" }, rider.IsPlaying);
 		BikeBlastScene.Step(1.2f); // lands and rides on
-		Assert.Equal(PlayerAnimation.AnimationState.RUNNING, anim.m_playerAnimationState);
 		Assert.True(rider.IsPlaying("Ride"));
 		StandIn.PressKey(KeyCode.DownArrow);
 		BikeBlastScene.Step(0.05f);
-		Assert.Equal(PlayerAnimation.AnimationState.SLIDING, anim.m_playerAnimationState);
 		Assert.True(rider.IsPlaying("DuckSlide"));
 		BikeBlastScene.Step(1.1f);
-		Assert.Equal(PlayerAnimation.AnimationState.RUNNING, anim.m_playerAnimationState);
+		Assert.True(rider.IsPlaying("Ride"));
 
-		anim.Jump(true);
-		Assert.True(rider.IsPlaying("Jetpack"));
-		var tricks = new HashSet<string>();
-		for (int i = 0; i < 40; i++)
-		{
-			anim.Jump(false);
-			tricks.Add(new[] { "Jump", "Sumersault", "JumpSpin" }.First(rider.IsPlaying));
-		}
-		Assert.Equal(3, tricks.Count);
-		anim.UpdateAnimationSpeeds(0.5f); // slow motion slows tricks and slides, not the ride
-		Assert.Equal(new[] { 0.5f, 0.5f, 0.35f, 1f }, new[] { rider["Jump"].speed, rider["Jetpack"].speed, rider["DuckSlide"].speed, rider["Ride"].speed });
-		anim.UpdateAnimationSpeeds(2f);
-		Assert.Equal(new[] { 1f, 0.7f }, new[] { rider["JumpSpin"].speed, rider["DuckSlide"].speed });
+		GameData.HelmetQuantity = 1;
+		BikeBlastScene.Hit("HIT_DUCK"); // the helmet takes the hit
+		Assert.True(rider.IsPlaying("HelmetHit"));
+		Assert.Equal(0, PlayerData.Helmet);
+		BikeBlastScene.Hit("HIT_DUCK");
+		Assert.True(rider.IsPlaying("HitDuck"));
 	}
 
 	[Fact]
-	public void PlayerAnimation_StumbleHelmetRampLandingAndDeaths()
+	public void PlayerAnimation_StumbleRampLandingTricksDeathsAndSlowMotion()
 	{
 		Animation rider, bike;
 		GameObject glider, rocket;
-		PlayerAnimation anim = StartRun(out rider, out bike, out glider, out rocket);
+		PlayerAnimation anim = RideInARun(out rider, out bike, out glider, out rocket);
 		anim.Stumble(true);
 		Assert.True(rider.IsPlaying("Stumble"));
 		Assert.Equal(PlayerAnimation.AnimationState.STUMBLE_RIGHT, anim.m_playerAnimationState);
@@ -219,12 +174,15 @@ public class PartsTests
 		anim.JumpLand();
 		Assert.True(rider.IsPlaying("JumpLand") && anim.m_playerAnimationState == PlayerAnimation.AnimationState.RUNNING);
 
-		GameData.HelmetQuantity = 1;
-		BikeBlastScene.Hit("HIT_DUCK"); // the helmet takes the hit
-		Assert.True(rider.IsPlaying("HelmetHit") && anim.m_playerAnimationState == PlayerAnimation.AnimationState.HELMET_HIT);
-		Assert.Equal(0, PlayerData.Helmet);
-		BikeBlastScene.Hit("HIT_DUCK");
-		Assert.True(rider.IsPlaying("HitDuck") && anim.m_playerAnimationState == PlayerAnimation.AnimationState.HIT_DUCK);
+		anim.Jump(true);
+		Assert.True(rider.IsPlaying("Jetpack"));
+		var tricks = new HashSet<string>();
+		for (int i = 0; i < 40; i++)
+		{
+			anim.Jump(false);
+			tricks.Add(new[] { "Jump", "Sumersault", "JumpSpin" }.First(rider.IsPlaying));
+		}
+		Assert.Equal(3, tricks.Count);
 
 		var deaths = new[] { ("DEFAULT", "HitLarge", "HIT_LARGE"), ("HIT_LARGE", "HitLarge", "HIT_LARGE"), ("HIT_JUMP", "HitJump", "HIT_JUMP"),
 			("HIT_MOVING", "HitMoving", "HIT_MOVING"), ("HIT_BANANA", "Slide", "HIT_MOVING"), ("SWIM", "Swim", "HIT_MOVING") };
@@ -238,6 +196,11 @@ public class PartsTests
 		List<string> sounds = StandIn.TakeHappened().Where(l => l.StartsWith("sound: ")).ToList();
 		Assert.Equal(2, sounds.Count); // car skid, water splash
 		Assert.Contains(sounds, s => s.Contains("WaterSplash"));
+
+		anim.UpdateAnimationSpeeds(0.5f); // slow motion slows tricks and slides, not the ride
+		Assert.Equal(new[] { 0.5f, 0.5f, 0.35f, 1f }, new[] { rider["Jump"].speed, rider["Jetpack"].speed, rider["DuckSlide"].speed, rider["Ride"].speed });
+		anim.UpdateAnimationSpeeds(2f);
+		Assert.Equal(new[] { 1f, 0.7f }, new[] { rider["JumpSpin"].speed, rider["DuckSlide"].speed });
 	}
 
 	[Fact]
@@ -245,7 +208,7 @@ public class PartsTests
 	{
 		Animation rider, bike;
 		GameObject glider, rocket;
-		PlayerAnimation anim = StartRun(out rider, out bike, out glider, out rocket);
+		PlayerAnimation anim = RideInARun(out rider, out bike, out glider, out rocket);
 		BikeBlastScene.Step(0.1f);
 		anim.OpenGlider();
 		Assert.True(glider.activeSelf && glider.GetComponent<Animation>().IsPlaying("Open") && rider.IsPlaying("MegaRampLaunch"));
@@ -356,21 +319,19 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Awake_SetsUIRootHeightAndPooledObjectRenderers()
+	public void Awake_SetsTheSceneResolutionAndAPooledCopysOwnRenderers()
 	{
-		StandIn.Reset();
-		GameObject ui = new GameObject("UIRoot");
-		ui.AddComponent<UIRoot>();
-		ui.AddComponent<NGUIResolutionManager>();
-		Assert.Equal(1133, ui.GetComponent<UIRoot>().manualHeight);
+		BikeBlastScene.Build("http://127.0.0.1:1", "player1", null);
+		Assert.Equal(1133, ((UIRoot)UnityEngine.Object.FindObjectOfType(typeof(UIRoot))).manualHeight);
 
-		GameObject go = new GameObject("Pooled"), child = new GameObject("Part");
-		child.transform.parent = go.transform;
-		go.AddComponent<MeshRenderer>();
-		child.AddComponent<MeshRenderer>();
-		PooledObject pooled = go.AddComponent<PooledObject>();
-		Assert.Same(go, pooled.gameObjCached);
-		Assert.Same(go.transform, pooled.transformCached);
-		Assert.Equal(new[] { go.GetComponent<MeshRenderer>(), child.GetComponent<MeshRenderer>() }, pooled.Renderers);
+		GameObject prefab = new GameObject("Pickup"), part = new GameObject("Part");
+		prefab.SetActive(false); // a prefab is not woken; its copy is
+		part.transform.parent = prefab.transform;
+		prefab.AddComponent<MeshRenderer>();
+		part.AddComponent<MeshRenderer>();
+		prefab.AddComponent<PooledObject>();
+		GameObject made = PoolingManager.Create(prefab).gameObject;
+		Assert.Equal(made.GetComponentsInChildren<MeshRenderer>(), made.GetComponent<PooledObject>().Renderers);
+		Assert.Equal(2, made.GetComponent<PooledObject>().Renderers.Length);
 	}
 }

@@ -1,4 +1,4 @@
-// Jobs 11, 12, 13, 23, 24, 25 (resurrection, season popups, Facebook popups, menu manager, button sounds, the run) and the run's rules.
+// Resurrection, season popups, Facebook popups, menu manager, button sounds, the run, and the run's rules.
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 14, 15, 16 (weekly reward → trophy screen, scoreboards, in-run friends) and the scoreboard's answers, against the score server stand-in.
+// Weekly reward → trophy screen, scoreboards, in-run friends, and the scoreboard's answers, against the score server stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;
