@@ -1,4 +1,4 @@
-// The rules the jobs rest on in the game's data classes: tokens, card rewards, seasons, the resource pack, costumes, gem videos, missions.
+// The rules the jobs rest on in the game's data classes: tokens, card rewards, seasons, costumes, gem videos, missions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,18 +77,6 @@ public class DataRulesTests
 		{
 			GameData.Now = now;
 		}
-	}
-
-	[Fact]
-	public void ResourcePack_CompletedUnlocksDaredevilAndHisBike()
-	{
-		BikeBlastScene.Build("http://127.0.0.1:1", "player1", null);
-		BikeBlastScene.Step(0.1f);
-		Achievements.LoadAll();
-		AVGooglePlayInterface.Unlocked.Clear();
-		AVInAppUnity.Instance.CompletePurchaseForTest(AVAppConstants.InAppPurchases[9]);
-		Assert.True(CharacterData.GetDataForID(5).IsUnlocked() && BikeData.DaredevilBike.IsUnlocked);
-		Assert.Contains("CgkIh7O04PIPEAIQEw", AVGooglePlayInterface.Unlocked); // The Man Without Fear
 	}
 
 	[Fact]

@@ -183,6 +183,28 @@ public class MenuJobsTests : IDisposable
 		BikeBlastScene.Tap("EquipButton");
 		Assert.Equal(new[] { 0, 2 }, new[] { PlayerData.Coins, PlayerData.BikeSelected });
 		Assert.True(select.EquippedObject.activeSelf && select.BikeDataArray[2].GreyTick.gameObject.activeSelf);
+		BikeBlastScene.Tap("BikeDataArray[0].BikeButton"); // the starter bike is owned: equipped again for nothing
+		Assert.True(select.EquipObject.activeSelf && !select.BuyObject.activeSelf);
+		BikeBlastScene.Tap("EquipButton");
+		Assert.Equal(new[] { 0, 0 }, new[] { PlayerData.Coins, PlayerData.BikeSelected });
+	}
+
+	[Fact]
+	public void DaredevilPopup_BuyAsksBillingAndACompletedPackUnlocksJohnnyAndClosesIt()
+	{
+		Home();
+		Open("ResourcePackButton");
+		StandIn.TakeHappened();
+		Open("BuyButton");
+		Assert.Contains(StandIn.TakeHappened(), h => h.Contains("purchase of resource_pack"));
+		Assert.False(CharacterData.GetDataForID(5).IsUnlocked());
+		AVGooglePlayInterface.Unlocked.Clear();
+		AVInAppUnity.Instance.CompletePurchaseForTest(AVAppConstants.InAppPurchases[9]);
+		BikeBlastScene.Step(0.5f);
+		Assert.Equal("MenuMain2", Top);
+		Assert.False(Visible("ResourcePackButton"));
+		Assert.True(CharacterData.GetDataForID(5).IsUnlocked() && BikeData.DaredevilBike.IsUnlocked);
+		Assert.Contains("CgkIh7O04PIPEAIQEw", AVGooglePlayInterface.Unlocked); // The Man Without Fear
 	}
 
 	[Fact]

@@ -25,6 +25,13 @@ public class ScoreboardTests
 			return StandIn.Happened.Any(h => h.Contains(text));
 	}
 
+	// Reloads the boards until done: a board asked for before the posts may answer after one asked for after them (AVScoreboards keeps the last answer).
+	static void ReloadUntil(AVScoreboards board, Func<bool> done)
+	{
+		int frames = 0;
+		RunJobsTests.Until(() => { if (frames++ % 30 == 0) board.LoadScores(); return done(); });
+	}
+
 	[Fact]
 	public void NewWeek_MainMenuOpensTheRewardPopupThenTheTrophyScreenWithLastWeeksMedal()
 	{
@@ -81,8 +88,7 @@ public class ScoreboardTests
 			AVScoreboards board = AVScoreboards.Instance;
 			User me = null;
 			RunJobsTests.Until(() => { lock (server.Users) me = server.Users.FirstOrDefault(u => u.P == "p1"); return me != null && me.Best == 8000 && me.Weeks.GetValueOrDefault(10) == 2000 && Logged("Post All Time Score Success"); });
-			board.LoadScores();  // a board asked for before the posts may answer after the one asked for after them (AVScoreboards keeps the last answer)
-			RunJobsTests.Until(() => board.userOverallScores.Select(u => u.Score).SequenceEqual(new[] { 8000, 5000 })
+			ReloadUntil(board, () => board.userOverallScores.Select(u => u.Score).SequenceEqual(new[] { 8000, 5000 })
 				&& board.userWeeklyScores.Select(u => u.score).SequenceEqual(new[] { 23000, 22000, 16000, 2000 }));
 			Assert.Equal(6, server.Users.Count);
 			Assert.Equal(me.Id, board.GetUserId());
@@ -143,8 +149,7 @@ public class ScoreboardTests
 			RunJobsTests.MainMenu(() => GameData.BestScore = GameData.BestScoreWeekly = 2000, server.Url, new[] { "b", "c" });
 			AVScoreboards board = AVScoreboards.Instance;
 			RunJobsTests.Until(() => PlayerPrefs.GetInt("HighScoreAllTimeScoreboard") == 2000 && PlayerPrefs.GetInt("HighScoreWeeklyScoreboard") == 2000);
-			board.LoadScores();  // boards asked for before the posts may answer last
-			RunJobsTests.Until(() => board.userOverallScores.Count == 3 && board.userWeeklyScores.Count == 3);
+			ReloadUntil(board, () => board.userOverallScores.Count == 3 && board.userWeeklyScores.Count == 3);
 			S.Tap("Friends");
 			S.Step(0.5f);
 			screen = (MenuFriendsAndLeaderboards)S.TopMenu;
