@@ -49,7 +49,7 @@ public class CharacterData
 
 	string UnlockKey(int costume)
 	{
-		return "Character" + Name + "Costume" + costume + "Unlocked";
+		return "Character" + m_Id + "Costume" + costume + "Unlocked";
 	}
 
 	public bool IsUnlocked()

@@ -537,7 +537,7 @@ public class MenuCharacterSelect : IMenu
 
 	private void OnApplicationFocus(bool focus)
 	{
-		UnlockMoto();
+		UnlockMoto(focus);
 	}
 
 	private void MakeCharacter(int id, int costume)

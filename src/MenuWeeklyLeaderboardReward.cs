@@ -15,13 +15,15 @@ public class MenuWeeklyLeaderboardReward : IMenu {
 	
 	void GetResultsOnClick()
 	{
-		DalvaTra.AVScoreboards.Instance.GetResult();
-		StartCoroutine( AnimatedHide( delegate()
+		if ( !m_Animating )
 		{
-			NMenuManager.Manager.PopMenu();
-			NMenuManager.Manager.DisplayMenuTrophyScreen();
-		}));
-		
+			DalvaTra.AVScoreboards.Instance.GetResult();
+			StartCoroutine( AnimatedHide( delegate()
+			{
+				NMenuManager.Manager.PopMenu();
+				NMenuManager.Manager.DisplayMenuTrophyScreen();
+			}));
+		}
 	}
 	
 	bool m_Animating;

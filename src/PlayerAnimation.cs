@@ -405,7 +405,7 @@ public class PlayerAnimation
     {
         if (left)
         {
-            m_playerAnimationState = AnimationState.STUMBLE_RIGHT;
+            m_playerAnimationState = AnimationState.STUMBLE_LEFT;
             PlayPlayerAnimation(STUMBLE_LEFT, true);
         }
         else
@@ -425,14 +425,11 @@ public class PlayerAnimation
     {
         m_PlayerObject.GetComponent<Animation>()[RUN].speed = 1;
         m_PlayerObject.GetComponent<Animation>()[MEGA_RAMP_RIDE].speed = 1;
-        if (PlayerUpdateTimeMultiplier != 1f)
-        {
-            m_PlayerObject.GetComponent<Animation>()[JUMP1].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
-            m_PlayerObject.GetComponent<Animation>()[JUMP2].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
-            m_PlayerObject.GetComponent<Animation>()[JUMP3].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
-            m_PlayerObject.GetComponent<Animation>()[DOUBLE_JUMP].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
-            m_PlayerObject.GetComponent<Animation>()[SLIDE].speed = 0.7f * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
-        }
+        m_PlayerObject.GetComponent<Animation>()[JUMP1].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
+        m_PlayerObject.GetComponent<Animation>()[JUMP2].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
+        m_PlayerObject.GetComponent<Animation>()[JUMP3].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
+        m_PlayerObject.GetComponent<Animation>()[DOUBLE_JUMP].speed = 1 * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
+        m_PlayerObject.GetComponent<Animation>()[SLIDE].speed = 0.7f * (PlayerUpdateTimeMultiplier < 1 ? PlayerUpdateTimeMultiplier : 1);
     }
 
     public void JumpDrop(float m_PlayerJumpVelocity, bool IsDead, float distance)

@@ -10,7 +10,7 @@ public class PooledObject : MonoBehaviour {
 	public Transform transformCached;
     private void Awake()
     {
-        if (transformCached == null)
+        if (transformCached == null || gameObjCached == null)
 		{
 			gameObjCached = gameObject;
 			transformCached = gameObjCached.transform;

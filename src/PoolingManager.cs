@@ -131,15 +131,16 @@ public class PoolingManager : MonoBehaviour
         if(obj != null)
         {
             // If its a pooled object
-            if (m_ManagedObjectPools.ContainsKey(obj))
+            foreach (ManagedObjectPool pool in m_ManagedObjectPools.Values)
             {
-                ManagedObjectPool pool = m_ManagedObjectPools[obj];
-
                 int count = pool.Objects.Count;
                 for(int i = 0; i < count; ++i)
                 {
-                    DestroyManagedGameObject(pool.Objects[i]);
-                    return;
+                    if (pool.Objects[i].gameObject == obj)
+                    {
+                        DestroyManagedGameObject(pool.Objects[i]);
+                        return;
+                    }
                 }
             }
             Destroy(obj);

@@ -832,34 +832,35 @@ namespace DalvaTra
 					JSONNode rootNode = JSON.Parse(request.DownloadData.text);
 					JSONNode responseNode = rootNode ["fR"];
 					nodeValue = responseNode ["m"].Value;
-					
-					JSONNode userNode = responseNode["u"];
-					
-					if (userId == string.Empty || userId == null)
-					{
-						userId = userNode["mig"].Value;
-						AVPushNotificationManager.Instance.ExternalInitialize(userId, AVRatingsManager.Manager.GetVersion());
-					}
-					//only need to save this once (the first time)
-					if (userName == string.Empty || userName == null)
-					{
-						userName = userNode["n"].Value;
-					}
-					if (imageURL == string.Empty || imageURL == null)
-					{
-						imageURL = userNode["i"].Value;
-					}
-					loadedUser = true;
-					LoadScores();
-					PostAllTimeScore(GameData.BestScore);
-					PostWeeklyScore(GameData.BestScoreWeekly);
-					savePlayerPrefs();
 
 					if (nodeValue != "success")
 					{
 						Debug.Log ("AVScoreboard Load User NODE ERROR " + nodeValue);
 					}
+					else
+					{
+						JSONNode userNode = responseNode["u"];
 					
+						if (userId == string.Empty || userId == null)
+						{
+							userId = userNode["mig"].Value;
+							AVPushNotificationManager.Instance.ExternalInitialize(userId, AVRatingsManager.Manager.GetVersion());
+						}
+						//only need to save this once (the first time)
+						if (userName == string.Empty || userName == null)
+						{
+							userName = userNode["n"].Value;
+						}
+						if (imageURL == string.Empty || imageURL == null)
+						{
+							imageURL = userNode["i"].Value;
+						}
+						loadedUser = true;
+						LoadScores();
+						PostAllTimeScore(GameData.BestScore);
+						PostWeeklyScore(GameData.BestScoreWeekly);
+						savePlayerPrefs();
+					}
 				}
 				catch (System.Exception e)
 				{
@@ -1042,6 +1043,7 @@ namespace DalvaTra
 		{
 			AVPHPRequest request = new AVPHPRequest (appBackendURL, "score/postWeekly");
 			request.AddKeyValue ("s", score.ToString());
+			request.AddKeyValue ("c", countryCode);
 			request.AddKeyValue ("a", AmazonID);
 			request.AddKeyValue ("aT", AmazonAcessToken);
 			request.AddKeyValue ("f", FacebookAccountId);

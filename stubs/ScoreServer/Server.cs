@@ -15,7 +15,7 @@ namespace ScoreServer
 {
 	public class User
 	{
-		public string Id = "", A = "", F = "", G = "", P = "", N = "", I = "";
+		public string Id = "", A = "", F = "", G = "", P = "", N = "", I = "", C = "";
 		public int Best;
 		public Dictionary<int, int> Weeks = new Dictionary<int, int>();
 	}
@@ -141,7 +141,10 @@ namespace ScoreServer
 			else if (action == "score/post")
 				me.Best = Math.Max(me.Best, s);
 			else if (action == "score/postWeekly")
+			{
 				me.Weeks[Week] = Math.Max(me.Weeks.GetValueOrDefault(Week), s);
+				me.C = Pick(me.C, f["c"]);
+			}
 			if (action.StartsWith("user/"))
 			{
 				me.A = Pick(me.A, f["a"]);

@@ -91,6 +91,8 @@ public class DataRulesTests
 		leon.Unlock(1);
 		Assert.False(leon.IsUnlocked(1)); // Leon has no second costume
 		Assert.False(leon.IsUnlocked() || CharacterData.GetDataForID(3).IsUnlocked(0));
+		CharacterData.Skeleton.Unlock(0);
+		Assert.False(CharacterData.GetDataForID(17).IsUnlocked()); // same name, own key
 	}
 
 	[Fact]

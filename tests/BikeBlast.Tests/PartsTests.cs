@@ -90,6 +90,9 @@ public class PartsTests
 		Assert.True(PoolingManager.GetIsOneInPool(coin));
 		Assert.Same(a, PoolingManager.Create(coin));
 		Assert.Same(gem, PoolingManager.CreateRandom(new[] { gem }).prefab);
+		PoolingManager.Recycle(b.gameObject); // an instance goes back to its own pool entry
+		StandIn.Frame(0.1f);
+		Assert.Same(b, PoolingManager.Create(coin));
 
 		PoolingManager.Recycle(loose);
 		PoolingManager._NUKE();
@@ -165,7 +168,7 @@ public class PartsTests
 		PlayerAnimation anim = RideInARun(out rider, out bike, out glider, out rocket);
 		anim.Stumble(true);
 		Assert.True(rider.IsPlaying("Stumble"));
-		Assert.Equal(PlayerAnimation.AnimationState.STUMBLE_RIGHT, anim.m_playerAnimationState);
+		Assert.Equal(PlayerAnimation.AnimationState.STUMBLE_LEFT, anim.m_playerAnimationState);
 		BikeBlastScene.Step(1.1f);
 		Assert.Equal(PlayerAnimation.AnimationState.RUNNING, anim.m_playerAnimationState);
 		anim.RampJump();
@@ -203,7 +206,7 @@ public class PartsTests
 
 		anim.UpdateAnimationSpeeds(0.5f); // slow motion slows tricks and slides, not the ride
 		Assert.Equal(new[] { 0.5f, 0.5f, 0.35f, 1f }, new[] { rider["Jump"].speed, rider["Jetpack"].speed, rider["DuckSlide"].speed, rider["Ride"].speed });
-		anim.UpdateAnimationSpeeds(2f);
+		anim.UpdateAnimationSpeeds(1f);
 		Assert.Equal(new[] { 1f, 0.7f }, new[] { rider["JumpSpin"].speed, rider["DuckSlide"].speed });
 	}
 

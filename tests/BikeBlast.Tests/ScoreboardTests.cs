@@ -52,9 +52,13 @@ public class ScoreboardTests
 			S.Tap("TapButton");
 			S.Step(7f);
 			Assert.Equal("MenuWeeklyLeaderboardReward", RunJobsTests.Top);
+			StandIn.TakeHappened();
+			S.Tap("GetResultsButton");
+			S.Step(0.1f);
 			S.Tap("GetResultsButton");
 			S.Step(0.4f);
 			Assert.Equal("MenuTrophyScreen", RunJobsTests.Top);
+			Assert.Single(StandIn.TakeHappened(), l => l.Contains("HighScoreSting")); // shown once
 			Assert.Equal(1, PlayerPrefs.GetInt("avScoreboardGotResults"));
 			Assert.Equal("PRO!", S.Find("TrophyRank").GetComponent<tk2dTextMesh>().text);
 			Assert.Equal(new[] { "Trophies[2]" }, StandIn.AllObjects().Where(g => g.activeInHierarchy && g.name.StartsWith("Trophies")).Select(g => g.name));
@@ -83,11 +87,12 @@ public class ScoreboardTests
 		try
 		{
 			S.Build(server.Url, "p1", new[] { "f1" });
+			AVScoreboards.Instance.SetCountryCode("NZ");
 			GameData.BestScore = 8000;
 			GameData.BestScoreWeekly = 2000;
 			AVScoreboards board = AVScoreboards.Instance;
 			User me = null;
-			RunJobsTests.Until(() => { lock (server.Users) me = server.Users.FirstOrDefault(u => u.P == "p1"); return me != null && me.Best == 8000 && me.Weeks.GetValueOrDefault(10) == 2000 && Logged("Post All Time Score Success"); });
+			RunJobsTests.Until(() => { lock (server.Users) me = server.Users.FirstOrDefault(u => u.P == "p1"); return me != null && me.Best == 8000 && me.Weeks.GetValueOrDefault(10) == 2000 && me.C == "NZ" && Logged("Post All Time Score Success"); });
 			ReloadUntil(board, () => board.userOverallScores.Select(u => u.Score).SequenceEqual(new[] { 8000, 5000 })
 				&& board.userWeeklyScores.Select(u => u.score).SequenceEqual(new[] { 23000, 22000, 16000, 2000 }));
 			Assert.Equal(6, server.Users.Count);
@@ -187,8 +192,15 @@ public class ScoreboardTests
 		Server server = Serve(5185);
 		try
 		{
-			S.Build(server.Url, "p1", null);
+			S.Build("http://127.0.0.1:1", "p1", null);
 			AVScoreboards board = AVScoreboards.Instance;
+			board.appBackendURL = server.Url;
+			board.LoadUserData("", "", "", "", "", "", "nobody", "t");
+			RunJobsTests.Until(() => Logged("Load User NODE ERROR user_not_found"));
+			S.Step(0.5f);
+			Assert.False(board.GetScoresLoaded || Logged("Post All Time Score") || Logged("registered"));
+			S.Build(server.Url, "p1", null);
+			board = AVScoreboards.Instance;
 			RunJobsTests.Until(() => board.GetScoresLoaded);
 			server.Users.Clear();
 			board.PostAllTimeScore(500);
