@@ -129,22 +129,22 @@ public class Achievements : MonoBehaviour
 
     public static void AddProgressToAchievements(AchievementType type, float progress)
     {
-        foreach (Achievements witness in AchievementList)
+        foreach (Achievements achievement in AchievementList)
         {
-            if (witness.m_Type == type)
+            if (achievement.m_Type == type)
             {
-                witness.Progress += progress;
+                achievement.Progress += progress;
             }
         }
     }
 
     public static void AddExactProgressToAchievements(AchievementType type, float progress)
     {
-        foreach (Achievements witness in AchievementList)
+        foreach (Achievements achievement in AchievementList)
         {
-            if (witness.m_Type == type && witness.m_Goal == progress)
+            if (achievement.m_Type == type && achievement.m_Goal == progress)
             {
-                witness.Progress += progress;
+                achievement.Progress += progress;
             }
         }    
     }
@@ -222,11 +222,11 @@ public class Achievements : MonoBehaviour
 
     public static void ResetOneRunAchievements()
     {
-        foreach (Achievements witness in AchievementList)
+        foreach (Achievements achievement in AchievementList)
         {
-            if (witness.m_OneRun && witness.m_Progress < witness.m_Goal)
+            if (achievement.m_OneRun && achievement.m_Progress < achievement.m_Goal)
             {
-                witness.Progress = 0;
+                achievement.Progress = 0;
             }
         }
     }

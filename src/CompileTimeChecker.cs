@@ -24,13 +24,13 @@ public class CompileTimeChecker
 	/// Create a new file based upon the new build code, this make the new value available immediately (assuming that the load order is suffieciently late )
 	/// If load order is early then the new value is available next build, but where's the harm in that?
 	/// </summary>
-	private static string CreateNewBuildVersionClassFile(string bundleVersion)
+	private static string CreateNewBuildVersionClassFile(string compileTime)
 	{
 		using (StreamWriter file = new StreamWriter(TargetCodeFile, false))
 		{// note: overwrite is called "Append" and is the second parameter
 			try
 			{
-				string code = GenerateCode(bundleVersion);
+				string code = GenerateCode(compileTime);
 				file.WriteLine("{0}", code);
 			}
 			catch (Exception exp)

@@ -474,24 +474,24 @@ public class MenuCharacterSelect : IMenu
 				{
 					EquipButton.gameObject.SetActive(true);
 					FacebookButton.gameObject.SetActive(false);
-					Tokens tokens2 = BubblesBikeToken.Instance;
+					Tokens bikeTokens = BubblesBikeToken.Instance;
 					switch (id)
 					{
 					case 9:
 						BubblesBikeTokenSprite.SetActive(true);
-						tokens2 = BubblesBikeToken.Instance;
+						bikeTokens = BubblesBikeToken.Instance;
 						break;
 					case 10:
 						EricaBikeTokenSprite.SetActive(true);
-						tokens2 = EricaBikeToken.Instance;
+						bikeTokens = EricaBikeToken.Instance;
 						break;
 					case 11:
 						CoreyBikeTokenSprite.SetActive(true);
-						tokens2 = CoreyBikeToken.Instance;
+						bikeTokens = CoreyBikeToken.Instance;
 						break;
 					}
 					MysteryCardIconSprite.SetActive(true);
-					EquipText.text = tokens2.CurrentTokens + "/" + tokens2.MaxTokens;
+					EquipText.text = bikeTokens.CurrentTokens + "/" + bikeTokens.MaxTokens;
 					EquipText.scale = Vector3.one * 0.075f;
 					EquipText2.scale = Vector3.one * 0.075f;
 					EquipText2.text = EquipText.text;
@@ -1062,13 +1062,13 @@ public class MenuCharacterSelect : IMenu
 				justStartedIdle = false;
 				return;
 			}
-			int num = UnityEngine.Random.Range(0, 3);
-			if (num == 0)
+			int idleChoice = UnityEngine.Random.Range(0, 3);
+			if (idleChoice == 0)
 			{
 				bikeOrCharacter.GetComponent<Animation>().Play("Idle");
 				return;
 			}
-			if (num == 1)
+			if (idleChoice == 1)
 			{
 				justStartedIdle = true;
 				bikeOrCharacter.GetComponent<Animation>().Play("IdleAction1");
@@ -1088,13 +1088,13 @@ public class MenuCharacterSelect : IMenu
 	public override void Show()
 	{
 		UnlockMoto();
-		bool flag = true;
+		bool wasHidden = true;
 		if (Panel.activeSelf)
 		{
-			flag = false;
+			wasHidden = false;
 		}
 		base.Show();
-		if (flag)
+		if (wasHidden)
 		{
 			CoinsText.text = GameData.CoinsToSpend.ToString("N0");
 			GemsText.text = GameData.GemsToSpend.ToString("N0");

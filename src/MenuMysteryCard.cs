@@ -336,10 +336,10 @@ public class MenuMysteryCard : IMenu
 
 		public void GetTokenType(CardRewardsManager manager, tk2dTextMesh reward)
 		{
-			TokenRewards token = manager.GetRandomTokenReward();
-			MenuMysteryCard.previousToken = token;
-			token.token.CurrentTokens++;
-			switch (token.token.Token)
+			TokenRewards tokenReward = manager.GetRandomTokenReward();
+			MenuMysteryCard.previousToken = tokenReward;
+			tokenReward.token.CurrentTokens++;
+			switch (tokenReward.token.Token)
 			{
 				case Tokens.TokenType.ERICA:
 					{
@@ -384,10 +384,10 @@ public class MenuMysteryCard : IMenu
 						break;
 					}
 			}
-			if (!token.token.CanReceive)
+			if (!tokenReward.token.CanReceive)
 			{
 				MenuMysteryCard.UnlockedCharacter = true;
-				MenuMysteryCard.UnlockedCharacterType = token.token.Token;
+				MenuMysteryCard.UnlockedCharacterType = tokenReward.token.Token;
 			}
 		}
 	}

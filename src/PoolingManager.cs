@@ -14,9 +14,9 @@ public class PoolingManager : MonoBehaviour
         return Create(prefab, Vector3.zero);
     }
 
-    public static AVManagedGameObject CreateRandom(GameObject[] prefab)
+    public static AVManagedGameObject CreateRandom(GameObject[] prefabs)
     {
-        return Create(prefab[Random.Range(0, prefab.Length)], Vector3.zero);
+        return Create(prefabs[Random.Range(0, prefabs.Length)], Vector3.zero);
     }
 
     public static AVManagedGameObject Create(GameObject prefab, Vector3 position)
