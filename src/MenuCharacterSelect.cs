@@ -349,8 +349,7 @@ public class MenuCharacterSelect : IMenu
 			}
 			else
 			{
-				bool flag = true;
-				if (id == 7 && flag)
+				if (id == 7)
 				{
 					EquipButton.gameObject.SetActive(false);
 					FacebookButton.gameObject.SetActive(true);
@@ -452,8 +451,7 @@ public class MenuCharacterSelect : IMenu
 			}
 			else
 			{
-				bool flag2 = true;
-				if (id == 7 && flag2)
+				if (id == 7)
 				{
 					EquipButton.gameObject.SetActive(false);
 					FacebookButton.gameObject.SetActive(true);
@@ -1081,8 +1079,8 @@ public class MenuCharacterSelect : IMenu
 
 	private void InitScroll()
 	{
-		ScrollAreaBike.Value = 1f / (ScrollAreaBike.ContentLength - ScrollAreaBike.VisibleAreaLength) * Mathf.Max(0f, 0.3f * (float)(BikeData.GetDataForID(prevBikeSelected).PosOnBar - 2));
-		ScrollAreaCharacter.Value = 1f / (ScrollAreaCharacter.ContentLength - ScrollAreaCharacter.VisibleAreaLength) * Mathf.Max(0f, 0.3f * (float)(CharacterData.GetDataForID(prevCharSelected).PosOnBar - 2));
+		ScrollAreaBike.Value = 1f / (ScrollAreaBike.ContentLength - ScrollAreaBike.VisibleAreaLength) * Mathf.Max(0f, 0.3f * (BikeData.GetDataForID(prevBikeSelected).PosOnBar - 2));
+		ScrollAreaCharacter.Value = 1f / (ScrollAreaCharacter.ContentLength - ScrollAreaCharacter.VisibleAreaLength) * Mathf.Max(0f, 0.3f * (CharacterData.GetDataForID(prevCharSelected).PosOnBar - 2));
 	}
 
 	public override void Show()
