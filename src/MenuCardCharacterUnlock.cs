@@ -103,54 +103,54 @@ public class MenuCardCharacterUnlock : IMenu {
 		switch(UnlockedCharacterType)
 		{
 			case Tokens.TokenType.BUBBLES:
-				characterToShow = 9;
+				characterToShow = BMXCharacterBikeIds.MONKEY;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+CharacterData.Monkey.Name.ToUpper()+ " UNLOCKED";
 				isBike = false;
 				break;
 
 			case Tokens.TokenType.ERICA:
-				characterToShow = 10;
+				characterToShow = BMXCharacterBikeIds.ERICA;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+CharacterData.Sasha.Name.ToUpper()+ " UNLOCKED";
 				isBike = false;
 				break;
 
 			case Tokens.TokenType.COREY:
-				characterToShow = 11;
+				characterToShow = BMXCharacterBikeIds.COREY;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+CharacterData.Corey.Name.ToUpper()+ " UNLOCKED";
 				isBike = false;
 				break;
 
 			case Tokens.TokenType.BUBBLES_BIKE:
-				characterToShow = 9;
+				characterToShow = BMXCharacterBikeIds.MONKEY_BIKE;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+BikeData.MonkeyBike.Name.ToUpper()+ " UNLOCKED";
 				isBike = true;
 				break;
 
 			case Tokens.TokenType.ERICA_BIKE:
-				characterToShow = 10;
+				characterToShow = BMXCharacterBikeIds.ERICA_BIKE;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+BikeData.SashaBike.Name.ToUpper()+ " UNLOCKED";
 				isBike = true;
 				break;
 
 			case Tokens.TokenType.COREY_BIKE:
-				characterToShow = 11;
+				characterToShow = BMXCharacterBikeIds.COREY_BIKE;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+BikeData.CoreyBike.Name.ToUpper()+ " UNLOCKED";
 				isBike = true;
 				break;
 			case Tokens.TokenType.SANTA:
-				characterToShow = 15;
+				characterToShow = BMXCharacterBikeIds.SANTA;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+ CharacterData.Santa.Name.ToUpper() + " AND "+BikeData.SantaBike.Name.ToUpper()+ "\nUNLOCKED";
 				isBike = false;
 				break;
 			case Tokens.TokenType.SKELETON:
-				characterToShow = 17;
+				characterToShow = BMXCharacterBikeIds.SKELETON_MENU;
 				CharacterTitle.text = "\nCONGRATULATIONS!\n"+ CharacterData.Skeleton.Name.ToUpper() + "\nAND "+ BikeData.SkeletonBike.Name.ToUpper()+ "\nUNLOCKED";
 				isBike = false;
 				break;
 
 
 			default:
-				characterToShow = 11;
+				characterToShow = BMXCharacterBikeIds.COREY;
 				CharacterTitle.text = "CONGRATULATIONS!\n"+CharacterData.Corey.Name.ToUpper()+ " UNLOCKED";
 				isBike = false;
 				break;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using DalvaTra;
 using UnityEngine;
+using static BMXCharacterBikeIds;
 
 public class MenuCharacterSelect : IMenu
 {
@@ -557,9 +558,9 @@ public class MenuCharacterSelect : IMenu
 		{
 			EquipOnPress(true);
 		}
-		if (id == 16)
+		if (id == SKELETON)
 		{
-			id = 17;
+			id = SKELETON_MENU;
 		}
 		if (CharacterBikeManager.GetCharacter(id, costume).IsLoaded())
 		{
@@ -622,56 +623,56 @@ public class MenuCharacterSelect : IMenu
 		SelectedName.text = BikeData.GetDataForID(id).Name;
 		switch (id)
 		{
-		case 0:
-			prevGliderSelected = 0;
+		case BMX_BOY_BIKE:
+			prevGliderSelected = BMX_BOY_GLIDER;
 			break;
-		case 2:
-			prevGliderSelected = 2;
+		case BMX_GIRL_BIKE:
+			prevGliderSelected = BMX_GIRL_GLIDER;
 			break;
-		case 3:
-			prevGliderSelected = 3;
+		case BMX_NINJA_BIKE:
+			prevGliderSelected = BMX_NINJA_GLIDER;
 			break;
-		case 4:
-			prevGliderSelected = 4;
+		case BMX_CHEETAH_BIKE:
+			prevGliderSelected = BMX_CHEETAH_GLIDER;
 			break;
-		case 1:
-			prevGliderSelected = 1;
+		case BMX_ERIC_BIKE:
+			prevGliderSelected = BMX_ERIC_GLIDER;
 			break;
-		case 6:
-			prevGliderSelected = 6;
+		case BMX_HIPSTER_BIKE:
+			prevGliderSelected = BMX_HIPSTER_GLIDER;
 			break;
-		case 5:
-			prevGliderSelected = 5;
+		case BMX_DAREDEVIL_BIKE:
+			prevGliderSelected = BMX_DAREDEVIL_GLIDER;
 			break;
-		case 7:
-			prevGliderSelected = 7;
+		case BMX_ROBOT_BIKE:
+			prevGliderSelected = BMX_ROBOT_GLIDER;
 			break;
-		case 8:
-			prevGliderSelected = 8;
+		case BMX_SAM_BIKE:
+			prevGliderSelected = SAM_GLIDER;
 			break;
-		case 9:
-			prevGliderSelected = 9;
+		case MONKEY_BIKE:
+			prevGliderSelected = MONKEY_GLIDER;
 			break;
-		case 10:
-			prevGliderSelected = 10;
+		case ERICA_BIKE:
+			prevGliderSelected = ERICA_GLIDER;
 			break;
-		case 11:
-			prevGliderSelected = 11;
+		case COREY_BIKE:
+			prevGliderSelected = COREY_GLIDER;
 			break;
-		case 12:
-			prevGliderSelected = 12;
+		case WRESTLER_BIKE:
+			prevGliderSelected = WRESTLER_GLIDER;
 			break;
-		case 13:
-			prevGliderSelected = 13;
+		case BABYMETAL_BIKE:
+			prevGliderSelected = BABYMETAL_GLIDER;
 			break;
-		case 14:
-			prevGliderSelected = 14;
+		case FOOTBALLER_BIKE:
+			prevGliderSelected = FOOTBALLER_GLIDER;
 			break;
-		case 15:
-			prevGliderSelected = 15;
+		case SANTA_BIKE:
+			prevGliderSelected = SANTA_GLIDER;
 			break;
-		case 16:
-			prevGliderSelected = 16;
+		case SKELETON_BIKE:
+			prevGliderSelected = SKELETON_GLIDER;
 			break;
 		}
 		if (CharacterBikeManager.GetBike(id, costume).IsLoaded())
@@ -1188,7 +1189,7 @@ public class MenuCharacterSelect : IMenu
 					DestroyGlider();
 					bikeOrCharacter = null;
 				}
-				NMenuManager.Manager.DisplayShopMenu(2, "Character Select");
+				NMenuManager.Manager.DisplayShopMenu(NMenuManager.coin, "Character Select");
 			}));
 		}
 	}
@@ -1206,7 +1207,7 @@ public class MenuCharacterSelect : IMenu
 					DestroyGlider();
 					bikeOrCharacter = null;
 				}
-				NMenuManager.Manager.DisplayShopMenu(1, "Character Select");
+				NMenuManager.Manager.DisplayShopMenu(NMenuManager.gem, "Character Select");
 			}));
 		}
 	}

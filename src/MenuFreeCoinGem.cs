@@ -147,7 +147,7 @@ public class MenuFreeCoinGem : IMenu
 		if(!m_Animating)
 		{
 			StartCoroutine (AnimatedHide (() => {
-				NMenuManager.Manager.DisplayShopMenu(2, "Free Coin Gem");
+				NMenuManager.Manager.DisplayShopMenu(NMenuManager.coin, "Free Coin Gem");
 			}));
 		}
 	}
@@ -157,7 +157,7 @@ public class MenuFreeCoinGem : IMenu
 		if (!m_Animating)
 		{
 			StartCoroutine (AnimatedHide (() => {
-				NMenuManager.Manager.DisplayShopMenu(1, "Free Coin Gem");
+				NMenuManager.Manager.DisplayShopMenu(NMenuManager.gem, "Free Coin Gem");
 			}));
 		}
 	}

@@ -269,7 +269,7 @@ public class MenuMain2 : IMenu {
 	{
 		if (!m_Animating)
 		{
-			StartCoroutine(AnimatedHide(delegate() { NMenuManager.Manager.DisplayShopMenu(0, "MainMenu"); }));
+			StartCoroutine(AnimatedHide(delegate() { NMenuManager.Manager.DisplayShopMenu(NMenuManager.neither, "MainMenu"); }));
 			GameAudioController.PlayMenuForward();
 		}
 	}
